@@ -1,0 +1,21 @@
+using EnumCollection;
+using RalroRo.Managers;
+using UnityEngine;
+using CyriTiaStructs;
+using RalroRo.Extensions;
+
+/// <summary>
+/// Has no behaviour; Start and Update are empty.
+/// </summary>
+public class CyriTiaGUIAnchor : MonoBehaviour
+{
+	void Start ()
+	{
+		
+	}
+
+	void Update ()
+	{
+		
+	}
+}

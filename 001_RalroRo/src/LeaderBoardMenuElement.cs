@@ -1,0 +1,25 @@
+using RalroRo;
+using UnityEngine;
+
+public class LeaderBoardMenuElement : MonoBehaviour
+{
+    public ExtendedGUIText Country;
+    public ExtendedGUITexture Flag;
+    public ExtendedGUIText Score;
+    public ExtendedGUIText Title;
+
+    /// <summary>
+    /// count is the 1-based rank shown as "N.". Awake is re-run so the elements pick up the new
+    /// text.
+    /// </summary>
+    public void SetElement(int count, Teams.Team team, string score)
+    {
+        Title.guiText.text = count + ".";
+        Country.guiText.text = team.Name;
+        Score.guiText.text = score;
+        Title.Awake();
+        Flag.Awake();
+        Country.Awake();
+        Score.Awake();
+    }
+}

@@ -1,0 +1,12 @@
+using UnityEngine;
+
+/// <summary>
+/// Awake is empty, so attaching this component has no effect.
+/// </summary>
+public class UnitTest : MonoBehaviour
+{
+    void Awake()
+    {
+
+    }
+}

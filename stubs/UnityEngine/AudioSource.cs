@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AudioSource.
+namespace UnityEngine
+{
+    public class AudioSource : Behaviour
+    {
+    }
+}

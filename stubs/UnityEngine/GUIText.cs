@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.GUIText.
+namespace UnityEngine
+{
+    public class GUIText : Behaviour
+    {
+    }
+}

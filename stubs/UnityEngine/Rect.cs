@@ -1,0 +1,50 @@
+// Stand-in for UnityEngine.Rect: xMax and yMax are x+width and y+height, not normalised.
+namespace UnityEngine
+{
+    public struct Rect
+    {
+        public Rect(float x, float y, float width, float height) : this()
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
+        }
+
+        public float x { get; set; }
+
+        public float y { get; set; }
+
+        public float width { get; set; }
+
+        public float height { get; set; }
+
+        public float xMin
+        {
+            get { return x; }
+        }
+
+        public float yMin
+        {
+            get { return y; }
+        }
+
+        public float xMax
+        {
+            get { return x + width; }
+        }
+
+        public float yMax
+        {
+            get { return y + height; }
+        }
+
+        /// <summary>
+        /// Inclusive of the minimum edges, exclusive of the maximum ones.
+        /// </summary>
+        public bool Contains(Vector2 point)
+        {
+            return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+        }
+    }
+}

@@ -1,0 +1,55 @@
+using System;
+using System.Collections;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of every test: a reset engine, a data folder of its own, and the game's static state as a
+/// fresh process has it.
+/// </summary>
+public abstract class EngineTest : IDisposable
+{
+    protected readonly string DataPath = Path.Combine(Path.GetTempPath(), "ralroro-tests", Guid.NewGuid().ToString("N"));
+
+    protected EngineTest()
+    {
+        EngineHost.Reset();
+        EngineHost.PersistentDataPath = DataPath;
+        Directory.CreateDirectory(DataPath);
+        NewProcess();
+    }
+
+    /// <summary>
+    /// Forgets what the game keeps in static fields, as a restart does; files stay.
+    /// </summary>
+    protected static void NewProcess()
+    {
+        ((IDictionary)GetStatic(typeof(StorageManager), "data")).Clear();
+        SetStatic(typeof(SessionManager), "sessionHistory", null);
+        SetStatic(typeof(SessionManager), "sessionEnd", null);
+    }
+
+    protected static object GetStatic(Type type, string field)
+    {
+        return type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);
+    }
+
+    protected static void SetStatic(Type type, string field, object value)
+    {
+        type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).SetValue(null, value);
+    }
+
+    public void Dispose()
+    {
+        EngineHost.Reset();
+
+        if (Directory.Exists(DataPath))
+        {
+            Directory.Delete(DataPath, true);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// The scenes in build order: each builder makes the scene's objects and the field links its
+/// scripts look up.
+/// </summary>
+public static class SceneList
+{
+    public static string First = "ApplicationStateManager";
+
+    public static void Register()
+    {
+    }
+}

@@ -1,7 +1,16 @@
-// Stand-in for UnityEngine.AudioSource.
+// Stand-in for UnityEngine.AudioSource: no sound here; it keeps what it last played.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
+        public AudioClip clip;
+
+        public float volume = 1;
+
+        public void PlayOneShot(AudioClip clip, float volumeScale)
+        {
+            this.clip = clip;
+            volume = volumeScale;
+        }
     }
 }

@@ -144,6 +144,14 @@ namespace UnityEngine
             return condition();
         }
 
+        /// <summary>
+        /// Gives an Animation a clip, as the imported model would.
+        /// </summary>
+        public static void AddClip(Animation animation, string name, float length)
+        {
+            animation.states.Add(new AnimationState { clipName = name, clipLength = length });
+        }
+
         public static void MouseMove(float x, float y)
         {
             Input.SetMouse(x, y);

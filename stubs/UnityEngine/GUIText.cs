@@ -1,7 +1,8 @@
-// Stand-in for UnityEngine.GUIText.
+// Stand-in for UnityEngine.GUIText: a screen-space text, state only.
 namespace UnityEngine
 {
-    public class GUIText : Behaviour
+    public class GUIText : GUIElement
     {
+        public string text;
     }
 }

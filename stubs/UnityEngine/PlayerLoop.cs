@@ -30,11 +30,6 @@ namespace UnityEngine
 
         internal static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
 
-        /// <summary>
-        /// Per-step hooks of other engine parts (physics after each FixedUpdate).
-        /// </summary>
-        internal static event Action FixedStep = () => { };
-
         internal static string pendingLevel;
 
         internal static string loadedLevelName;
@@ -306,7 +301,7 @@ namespace UnityEngine
                 try
                 {
                     SendToAll("FixedUpdate");
-                    FixedStep();
+                    Physics.Simulate();
                 }
                 finally
                 {
@@ -436,6 +431,7 @@ namespace UnityEngine
             loadedLevelName = null;
             quitRequested = false;
             hasQuit = false;
+            Physics.Reset();
         }
     }
 }

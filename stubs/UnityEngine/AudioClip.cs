@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AudioClip: no sound here, only the asset.
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+    }
+}

@@ -20,6 +20,7 @@ public abstract class EngineTest : IDisposable
         EngineHost.Reset();
         EngineHost.PersistentDataPath = DataPath;
         Directory.CreateDirectory(DataPath);
+        FB.TestAcceptLogin(null);
         NewProcess();
     }
 
@@ -31,6 +32,11 @@ public abstract class EngineTest : IDisposable
         ((IDictionary)GetStatic(typeof(StorageManager), "data")).Clear();
         SetStatic(typeof(SessionManager), "sessionHistory", null);
         SetStatic(typeof(SessionManager), "sessionEnd", null);
+        NetworkManager.Requests.Clear();
+        LoginManager.userid = null;
+        SetStatic(typeof(UserManager), "OnAuthenticateComplete", (Action<User>)(u => { }));
+        SetStatic(typeof(UserManager), "OnUpdateFacebook", (Action<UpdateInfo>)(u => { }));
+        SetStatic(typeof(FacebookManager), "OnFacebookLogin", (Action)(() => { }));
     }
 
     protected static object GetStatic(Type type, string field)

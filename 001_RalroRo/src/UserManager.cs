@@ -2,7 +2,6 @@ using System;
 using LitJson;
 using RalroRo.Extensions;
 using RalroRo.Helpers;
-using RalroRo.Managers;
 using UnityEngine;
 
 public static class UserManager

@@ -65,7 +65,7 @@ public class IAPHelperAndroidClient : IAPHelperFactory
 
     public static void IAPCancel()
     {
-        AndroidHelper.Instance.JavaCall( IAPBuyMethodName );
+        AndroidHelper.Instance.JavaCall( IAPCancelMethodName );
     }
 
     public static void IAPSetCallHandler( string callbackHandlerName )

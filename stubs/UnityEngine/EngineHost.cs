@@ -65,6 +65,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Debug.lines.Clear();
+            UnityPlayerActivity.Reset();
             SetScreen(640, 960);
             InternetReachable = true;
         }

@@ -1,0 +1,7 @@
+/// <summary>
+/// A platform's device keys, which MobileInputManager asks each frame.
+/// </summary>
+public interface IMobileInputFactory
+{
+    void OnBackButtonPressed(System.Action action);
+}

@@ -37,6 +37,7 @@ public abstract class EngineTest : IDisposable
         SetStatic(typeof(UserManager), "OnAuthenticateComplete", (Action<User>)(u => { }));
         SetStatic(typeof(UserManager), "OnUpdateFacebook", (Action<UpdateInfo>)(u => { }));
         SetStatic(typeof(FacebookManager), "OnFacebookLogin", (Action)(() => { }));
+        SetStatic(typeof(IAPHelper), "InAppEnabled", false);
     }
 
     protected static object GetStatic(Type type, string field)

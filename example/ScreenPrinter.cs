@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The "screen" command: the scene's name and what is visible in it.
+/// The "screen" command: the scene's name, its root objects and the texts of its visible labels.
 /// </summary>
 public static class ScreenPrinter
 {
@@ -14,6 +14,11 @@ public static class ScreenPrinter
         foreach (var go in UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject))
         {
             Console.WriteLine("  " + go.name);
+        }
+
+        foreach (var label in UnityEngine.Object.FindObjectsOfType<CyriTiaGUILabel>().Where(l => l.Visible && !string.IsNullOrEmpty(l.Text)))
+        {
+            Console.WriteLine("  \"" + (label.LanguageKey != null ? LanguageManager.Get(label.LanguageKey) : label.Text) + "\"");
         }
     }
 }

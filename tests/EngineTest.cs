@@ -31,6 +31,7 @@ public abstract class EngineTest : IDisposable
         ((IDictionary)GetStatic(typeof(StorageManager), "data")).Clear();
         SetStatic(typeof(SessionManager), "sessionHistory", null);
         SetStatic(typeof(SessionManager), "sessionEnd", null);
+        InputManager.IsButtonPressed = false;
     }
 
     protected static object GetStatic(Type type, string field)

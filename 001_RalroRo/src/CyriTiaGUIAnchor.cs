@@ -1,7 +1,5 @@
-using EnumCollection;
 using RalroRo.Managers;
 using UnityEngine;
-using CyriTiaStructs;
 using RalroRo.Extensions;
 
 /// <summary>

@@ -1,8 +1,6 @@
-using EnumCollection;
 using RalroRo.Managers;
 using UnityEngine;
 using LitJson;
-using CyriTiaStructs;
 using System;
 using RalroRo.Extensions;
 /// <summary>

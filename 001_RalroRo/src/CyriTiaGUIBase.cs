@@ -470,7 +470,7 @@ public class CyriTiaGUIBase:RalroRoBehaviour
         }
     }
     
-    public virtual void Transform(bool affectChildren)
+    public virtual void Transform(bool affectChildren = true)
     {
         if (affectChildren)
         {

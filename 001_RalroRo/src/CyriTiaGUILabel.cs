@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using RalroRo.BaseClasses;
 using RalroRo.Extensions;
 using UnityEngine;
 
@@ -504,7 +503,7 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
         Depth = gameObject.Depth() * 2 + 1 + Panel.BaseDepth;
     }
 
-    public override void Transform(bool affectChildren)
+    public override void Transform(bool affectChildren = true)
     {
         base.Transform(affectChildren);
         Sprites.ForEach(s => s.Transform());

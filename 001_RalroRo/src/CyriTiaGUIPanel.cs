@@ -74,7 +74,7 @@ public class CyriTiaGUIPanel : CyriTiaGUIBase
         // "2".
         Depth = gameObject.Depth() * 2 + BaseDepth;
     }
-    public override void Paint(bool affectChildrens)
+    public override void Paint(bool affectChildrens = true)
     {
         // The panel size must be set before the camera reads it. The sort then runs before the
         // redraw.

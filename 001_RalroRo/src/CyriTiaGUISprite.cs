@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
-using RalroRo.BaseClasses;
 using RalroRo.Extensions;
-using RalroRo.GameData;
 using RalroRo.Managers;
 using UnityEngine;
 

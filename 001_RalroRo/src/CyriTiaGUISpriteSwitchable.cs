@@ -1,4 +1,3 @@
-using RalroRo.BaseClasses;
 using RalroRo.Extensions;
 
 public class CyriTiaGUISpriteSwitchable : CyriTiaGUISprite

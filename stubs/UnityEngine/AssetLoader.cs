@@ -1,8 +1,9 @@
 // Part of the engine stand-in: reads the output's Resources/ folder. X.json is a prefab
 // ({"name", "tag", "layer", "active", "position", "rotation" (Euler), "scale", "components":
-// [{"type", "enabled", "fields"}], "children": [...]}) or, with a top-level "type", a
-// ScriptableObject asset ({"type", "fields"}). A field naming an Object takes a Resources path, or
-// "#" / "#Child/Grandchild" for an object of the same prefab. X.txt is a TextAsset, X.png a blank
+// [{"type", "enabled", "fields"}], "children": [...]}) or, with a top-level "type", another asset
+// such as a ScriptableObject or a Font ({"type", "fields"}). A field naming an Object takes a
+// Resources path, or "#" / "#Child/Grandchild" for an object of the same prefab; a plain class
+// holding Objects is filled field by field. X.txt is a TextAsset, X.png a blank
 // Texture2D of the PNG's size.
 using System;
 using System.Collections;
@@ -124,7 +125,7 @@ namespace UnityEngine
         {
             if (json["components"] == null && json["children"] == null && json["type"] != null)
             {
-                ScriptableObject so = (ScriptableObject)Activator.CreateInstance(FindType((string)json["type"]), true);
+                Object so = (Object)Activator.CreateInstance(FindType((string)json["type"]), true);
 
                 SetFields(so, (JObject)json["fields"], null);
                 Messages.Send(so, "Awake");
@@ -246,16 +247,25 @@ namespace UnityEngine
                 return Reference((string)token, type, root);
             }
 
+            if (token is JObject && HoldsObjects(type))
+            {
+                object value = Activator.CreateInstance(type);
+
+                SetFields(value, (JObject)token, root);
+
+                return value;
+            }
+
             Type element = type.IsArray ? type.GetElementType() : type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>) ? type.GetGenericArguments()[0] : null;
 
-            if (element != null && typeof(Object).IsAssignableFrom(element))
+            if (element != null && (typeof(Object).IsAssignableFrom(element) || HoldsObjects(element)))
             {
                 IList list = type.IsArray ? (IList)Array.CreateInstance(element, token.Count()) : (IList)Activator.CreateInstance(type);
                 int i = 0;
 
                 foreach (JToken item in token)
                 {
-                    object o = Reference((string)item, element, root);
+                    object o = Value(item, element, root);
 
                     if (type.IsArray)
                     {
@@ -271,6 +281,11 @@ namespace UnityEngine
             }
 
             return token.ToObject(type);
+        }
+
+        private static bool HoldsObjects(Type type)
+        {
+            return type.GetFields(BindingFlags.Instance | BindingFlags.Public).Any(f => typeof(Object).IsAssignableFrom(f.FieldType));
         }
 
         private static Object Reference(string path, Type type, GameObject root)

@@ -1,0 +1,7 @@
+/// <summary>
+/// What the panel editor is doing; a running game never sets it.
+/// </summary>
+public enum EditorMode
+{
+    None
+}

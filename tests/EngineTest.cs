@@ -38,6 +38,7 @@ public abstract class EngineTest : IDisposable
         SetStatic(typeof(UserManager), "OnUpdateFacebook", (Action<UpdateInfo>)(u => { }));
         SetStatic(typeof(FacebookManager), "OnFacebookLogin", (Action)(() => { }));
         SetStatic(typeof(IAPHelper), "InAppEnabled", false);
+        InputManager.IsButtonPressed = false;
     }
 
     protected static object GetStatic(Type type, string field)

@@ -3,7 +3,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The "screen" command: the scene's name, its root objects and the texts of its visible labels.
+/// The "screen" command: the scene's name, its root objects, the texts of its visible labels, and
+/// where the GUI elements and immediate-mode controls are (screen pixels, origin bottom left).
 /// </summary>
 public static class ScreenPrinter
 {
@@ -19,6 +20,18 @@ public static class ScreenPrinter
         foreach (var label in UnityEngine.Object.FindObjectsOfType<CyriTiaGUILabel>().Where(l => l.Visible && !string.IsNullOrEmpty(l.Text)))
         {
             Console.WriteLine("  \"" + (label.LanguageKey != null ? LanguageManager.Get(label.LanguageKey) : label.Text) + "\"");
+        }
+
+        foreach (var element in UnityEngine.Object.FindObjectsOfType<GUIElement>().Where(e => e.enabled && !(e is GUIText && string.IsNullOrEmpty(((GUIText)e).text))))
+        {
+            var text = element is GUIText ? "\"" + ((GUIText)element).text + "\"" : "[" + element.name + "]";
+
+            Console.WriteLine("  " + text + " at " + (int)(element.transform.position.x * Screen.width) + " " + (int)(element.transform.position.y * Screen.height));
+        }
+
+        foreach (var control in EngineHost.GUIControls)
+        {
+            Console.WriteLine("  [" + control.Value + "] at " + (int)(control.Key.x + control.Key.width / 2) + " " + (int)(Screen.height - control.Key.y - control.Key.height / 2));
         }
     }
 }

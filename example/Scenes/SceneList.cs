@@ -10,5 +10,10 @@ public static class SceneList
 
     public static void Register()
     {
+        EngineHost.AddScene("Options", OptionsScene.Build);
+        EngineHost.AddScene("HowToPlay", HowToPlayScene.Build);
+        EngineHost.AddScene("PopUps", PopUpsScene.Build);
+        EngineHost.AddScene("InAppTest", InAppTestScene.Build);
+        EngineHost.AddScene("ProFeatures", ProFeaturesScene.Build);
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Application: scenes registered by the host in build order, loading,
-// data paths, reachability and Quit.
+// data paths, reachability, screenshots and Quit.
 using System;
 using System.IO;
 
@@ -53,6 +53,15 @@ namespace UnityEngine
             PlayerLoop.loads.Add(op);
 
             return op;
+        }
+
+        /// <summary>
+        /// A relative name is under the project folder, the parent of dataPath; the picture is the
+        /// screen's size times superSize.
+        /// </summary>
+        public static void CaptureScreenshot(string filename, int superSize)
+        {
+            BlankPng.Write(Path.Combine(Directory.GetParent(dataPath).FullName, filename), Screen.width * superSize, Screen.height * superSize);
         }
 
         public static void Quit()

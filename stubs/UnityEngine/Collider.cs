@@ -24,6 +24,11 @@ namespace UnityEngine
             get { return Vector3.one * 0.5f; }
         }
 
+        public Bounds bounds
+        {
+            get { return WorldBounds; }
+        }
+
         internal Bounds WorldBounds
         {
             get

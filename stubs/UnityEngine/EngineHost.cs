@@ -24,6 +24,15 @@ namespace UnityEngine
             get { return Debug.lines; }
         }
 
+        /// <summary>
+        /// The immediate-mode GUI controls of the last frame's OnGUI calls: rect (origin top left)
+        /// and text.
+        /// </summary>
+        public static IList<KeyValuePair<Rect, string>> GUIControls
+        {
+            get { return GUI.controls; }
+        }
+
         public static string SceneName
         {
             get { return PlayerLoop.loadedLevelName; }

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.GUIElement: placed on the screen by its transform, position x/y as a
-// 0..1 viewport point and scale x/y as a fraction of the screen.
+// 0..1 viewport point and scale x/y as a fraction of the screen. HitTest is geometry only: an
+// inactive or disabled element still answers, so callers check activeSelf themselves.
 namespace UnityEngine
 {
     public class GUIElement : Behaviour
@@ -10,7 +11,7 @@ namespace UnityEngine
             Vector3 s = transform.lossyScale;
             Rect r = new Rect((p.x - s.x / 2) * Screen.width, (p.y - s.y / 2) * Screen.height, s.x * Screen.width, s.y * Screen.height);
 
-            return enabled && gameObject.activeInHierarchy && r.Contains(screenPosition);
+            return r.Contains(screenPosition);
         }
     }
 }

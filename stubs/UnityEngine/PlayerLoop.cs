@@ -325,6 +325,7 @@ namespace UnityEngine
             }
 
             coroutines.RemoveAll(c => c.done);
+            GUI.controls.Clear();
             SendToAll("OnGUI");
             EndFrame();
         }
@@ -338,6 +339,11 @@ namespace UnityEngine
             {
                 if ((mb.started || args.Length > 0 || message == "OnApplicationQuit") && Runs(mb))
                 {
+                    if (message == "OnGUI")
+                    {
+                        GUILayout.Begin();
+                    }
+
                     Messages.Send(mb, message, args);
                 }
             }

@@ -1,5 +1,6 @@
 /// <summary>
-/// The debug overlay (a log bar along the bottom) and the in-app test buttons down the top left.
+/// The debug overlay (a log bar along the bottom), the in-app test buttons down the top left, the
+/// garbage collector's pacer and the empty unit test.
 /// </summary>
 public static class InAppTestScene
 {
@@ -7,5 +8,7 @@ public static class InAppTestScene
     {
         SceneObjects.Object("DebugHandler").AddComponent<DebugHandler>();
         SceneObjects.Object("InAppTestGUI").AddComponent<InAppTestGUI>();
+        SceneObjects.Object("GarbageCollectManager").AddComponent<GarbageCollectManager>();
+        SceneObjects.Object("UnitTest").AddComponent<UnitTest>();
     }
 }

@@ -4,7 +4,6 @@ using RalroRo;
 using RalroRo.Extensions;
 using RalroRo.Advertise;
 using System.Collections.Generic;
-using RalroRo.Net;
 
 public class GUIHUD : RalroRoSingleton<GUIHUD>
 {
@@ -500,7 +499,7 @@ public class GUIHUD : RalroRoSingleton<GUIHUD>
         }
         else
         {
-            fm = RalroRoSingleton<GUIHUD>.Instance.HUDPanel.AddChild(Resources.Load("FlyMessage"), 
+            fm = RalroRoSingleton<GUIHUD>.Instance.HUDPanel.AddChild((GameObject)Resources.Load("FlyMessage"), 
                 new Vector2(0.5f, 0.5f),
                 "FM" + RalroRoSingleton<GUIHUD>.Instance.FMCount
                 ).GetComponent<CyriTiaGUILabel>();

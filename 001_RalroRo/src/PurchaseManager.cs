@@ -1,5 +1,4 @@
 using UnityEngine;
-using RalroRo.Lib.AssemblySingleton;
 using RalroRo.Attributes;
 using RalroRo.Extensions;
 using System;

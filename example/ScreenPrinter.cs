@@ -3,7 +3,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The "screen" command: the scene's name, its root objects and the texts of its visible labels.
+/// The "screen" command: the scene's name, its root objects and the texts of its visible labels on
+/// the screen.
 /// </summary>
 public static class ScreenPrinter
 {
@@ -16,9 +17,14 @@ public static class ScreenPrinter
             Console.WriteLine("  " + go.name);
         }
 
-        foreach (var label in UnityEngine.Object.FindObjectsOfType<CyriTiaGUILabel>().Where(l => l.Visible && !string.IsNullOrEmpty(l.Text)))
+        foreach (var label in UnityEngine.Object.FindObjectsOfType<CyriTiaGUILabel>().Where(l => l.Visible && !string.IsNullOrEmpty(l.Text) && OnScreen(l.transform.position)))
         {
             Console.WriteLine("  \"" + (label.LanguageKey != null ? LanguageManager.Get(label.LanguageKey) : label.Text) + "\"");
         }
+    }
+
+    private static bool OnScreen(Vector3 p)
+    {
+        return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
     }
 }

@@ -39,6 +39,8 @@ public abstract class EngineTest : IDisposable
         SetStatic(typeof(FacebookManager), "OnFacebookLogin", (Action)(() => { }));
         SetStatic(typeof(IAPHelper), "InAppEnabled", false);
         InputManager.IsButtonPressed = false;
+        SetStatic(typeof(UserData), "instance", null);
+        SetStatic(typeof(AdHandler), "isInitialized", false);
     }
 
     protected static object GetStatic(Type type, string field)

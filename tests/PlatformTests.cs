@@ -15,9 +15,11 @@ public class PlatformTests : EngineTest
         Assert.NotNull(IAPHelper.Instance);
         IAPHelper.CancelCurrentPurchase();
         IAPHelper.Init();
+        EngineHost.Frame();
         IAPHelper.QueryProducts();
         IAPHelper.Buy(PurchaseSettings.Instance.GetPurchaseItemFromName("coins"));
         IAPHelper.CancelCurrentPurchase();
+        EngineHost.Frame();
         IAPHelper.PurchaseFailed -= onFailed;
 
         Assert.Equal(new[] { "IAPSetCallbackHandlerName", "IAPInit", "IAPQueryProducts", "IAPBuy", "IAPCancel" },

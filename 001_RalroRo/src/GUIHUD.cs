@@ -63,6 +63,7 @@ public class GUIHUD : RalroRoSingleton<GUIHUD>
         UserData.Instance.OnCoinChanged -= OnCoinChanged;
         UserData.Instance.OnCoinChanged += OnCoinChanged;
 
+        AdHandler.Instance.Init();
         AdHandler.Show();
         ShowTips(null);
     }

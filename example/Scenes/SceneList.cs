@@ -10,5 +10,6 @@ public static class SceneList
 
     public static void Register()
     {
+        EngineHost.AddScene("main", MainScene.Build);
     }
 }

@@ -283,6 +283,7 @@ namespace UnityEngine
         internal static void Frame()
         {
             Time.BeginFrame();
+            UnityPlayerActivity.DeliverMessages();
 
             foreach (MonoBehaviour mb in Behaviours())
             {

@@ -1,9 +1,9 @@
 // Part of the engine stand-in, not a Unity API: the phone's Java side, as the game's activity and
 // its plug-in classes answer the method names the scripts send. Billing answers unpaid: the store
 // starts and finds the products, and a purchase fails, unless a test's own call accepts payments;
-// each answer is a UnitySendMessage to the handler object. Ads are active as the app's resources
-// say and keep their banner state; no ad is ever cached, so interstitials and videos are never
-// available. Shared texts are only recorded.
+// each answer is a UnitySendMessage to the handler object, delivered on the next frame. Ads are
+// active as the app's resources say and keep their banner state; no ad is ever cached, so
+// interstitials and videos are never available. Shared texts are only recorded.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -19,6 +19,8 @@ namespace UnityEngine
         private static readonly AndroidJavaObject activity = new AndroidJavaObject();
 
         private static string storeHandler;
+
+        private static readonly List<System.Action> messages = new List<System.Action>();
 
         private static bool paying;
 
@@ -51,6 +53,7 @@ namespace UnityEngine
         {
             Calls.Clear();
             Banners.Clear();
+            messages.Clear();
             storeHandler = null;
             paying = false;
             AdMobId = "ca-app-pub-0000000000000000/0000000000";
@@ -150,19 +153,30 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// As UnitySendMessage: the named object's scripts get the message.
+        /// As UnitySendMessage: the named object's scripts get the message on the next frame.
         /// </summary>
         private static void SendMessage(string objectName, string method, string arg)
         {
-            GameObject target = objectName == null ? null : GameObject.Find(objectName);
-
-            if (target == null)
+            messages.Add(() =>
             {
-                Debug.Log("UnitySendMessage: object " + objectName + " not found");
-                return;
-            }
+                GameObject target = objectName == null ? null : GameObject.Find(objectName);
 
-            target.SendMessage(method, arg);
+                if (target == null)
+                {
+                    Debug.Log("UnitySendMessage: object " + objectName + " not found");
+                    return;
+                }
+
+                target.SendMessage(method, arg);
+            });
+        }
+
+        internal static void DeliverMessages()
+        {
+            List<System.Action> due = new List<System.Action>(messages);
+
+            messages.Clear();
+            due.ForEach(m => m());
         }
     }
 }

@@ -1,0 +1,258 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The match as the main scene plays it: steered with taps and keys, watched through the HUD.
+/// </summary>
+public class MatchTests : ServerTest
+{
+    private GUIHUD hud;
+
+    private Spawner spawner;
+
+    private Transform ball;
+
+    /// <summary>
+    /// Loads the match and runs the intro and the countdown.
+    /// </summary>
+    private void Play(int maxLives = 1, int coins = 0, bool spawning = false)
+    {
+        UserData.Instance.MaxLives = maxLives;
+        UserData.Instance.coins = coins;
+        SceneList.Register();
+        EngineHost.Seed(3);
+        EngineHost.LoadScene("main");
+        hud = Object.FindObjectOfType<GUIHUD>();
+        spawner = Object.FindObjectOfType<Spawner>();
+        ball = BallMovement.instance.transform;
+        EngineHost.Frame();
+        spawner.enabled = spawning;
+        Assert.True(EngineHost.RunUntil(() => Level.gameSpeed > 1));
+    }
+
+    private string Text(CyriTiaGUIBase label)
+    {
+        return ((CyriTiaGUILabel)label).Text;
+    }
+
+    private CyriTiaGUIBase Hud(string name)
+    {
+        var bar = hud.HUDPanel["BackGround"];
+
+        return name == "Score" || name == "Points" ? bar["RedBase"][name] : name.StartsWith("Life") ? bar["Lives"][name] : hud.HUDPanel[name];
+    }
+
+    private static void Tap(CyriTiaGUIBase at)
+    {
+        var p = at.transform.position;
+
+        EngineHost.MouseDown(p.x, p.y);
+        EngineHost.Frame();
+        EngineHost.MouseUp(p.x, p.y);
+        EngineHost.Frames(15);
+    }
+
+    private static void Key(KeyCode key)
+    {
+        EngineHost.KeyDown(key);
+        EngineHost.Frame();
+        EngineHost.KeyUp(key);
+        EngineHost.Frames(30);
+    }
+
+    /// <summary>
+    /// Puts a field object in the ball's lane just in front of it, as the spawner places one.
+    /// </summary>
+    private void Place(BaseFieldObject prefab)
+    {
+        var o = EnemyPool.GetObject(prefab);
+
+        o.transform.position = new Vector3(-2, 0.01f, ball.position.z);
+        o.WakeObject();
+        EngineHost.Wait(0.5f);
+    }
+
+    [Fact]
+    public void TheMatchCountsDownThenSpeedsUpAndSpawnsInTheLanes()
+    {
+        var messages = new List<string>();
+        UserData.Instance.MaxLives = 1;
+        SceneList.Register();
+        EngineHost.LoadScene("main");
+        hud = Object.FindObjectOfType<GUIHUD>();
+
+        EngineHost.RunUntil(() =>
+        {
+            var shown = Object.FindObjectsOfType<CyriTiaGUILabel>().Where(l => l.name.StartsWith("FM") && l.Visible).Select(l => l.Text).ToList();
+            messages.AddRange(shown.Where(t => messages.LastOrDefault() != t));
+            return messages.Contains("GO!");
+        });
+        Assert.Equal(new[] { "3", "2", "1", "GO!" }, messages);
+        Assert.Equal(2, Level.GameSpeed);
+
+        EngineHost.Wait(3.2f);
+        Assert.Equal(2.1f, Level.GameSpeed, 3);
+        var field = Object.FindObjectsOfType<BaseFieldObject>();
+        Assert.NotEmpty(field);
+        Assert.All(field, o => Assert.Contains(o.transform.position.z, new[] { -1.4f, 0, 1.4f }));
+        Assert.True(Level.Meters > 0);
+        Assert.Equal((Level.Meters + Level.Points).ToString(), Text(hud.HUDPanel["BackGround"]["RedBase"]["Points"]));
+    }
+
+    [Fact]
+    public void TapsAndArrowsMoveTheBallALaneAndTurboSpendsKers()
+    {
+        Play();
+
+        Tap(Hud("RightSwipe"));
+        EngineHost.Wait(1);
+        Assert.Equal(1.4f, ball.position.z, 1);
+        Key(KeyCode.LeftArrow);
+        Key(KeyCode.LeftArrow);
+        EngineHost.Wait(1);
+        Assert.Equal(-1.4f, ball.position.z, 1);
+        Tap(Hud("LeftSwipe"));
+        EngineHost.Wait(1);
+        Assert.Equal(-1.4f, ball.position.z, 1);
+
+        var speed = Level.StaticMovementSpeed;
+        EngineHost.KeyDown(KeyCode.Space);
+        EngineHost.Frame();
+        Assert.True(Level.Kers < 100);
+        EngineHost.Frame();
+        Assert.True(Level.StaticMovementSpeed > speed + 10);
+    }
+
+    [Fact]
+    public void GoalsCoinsAndTacklesScoreAndBookThePlayer()
+    {
+        Play(maxLives: 2);
+
+        Place(spawner.goal);
+        Assert.Equal(1, Level.PlayerScore);
+        Assert.Equal("1:0", Text(Hud("Score")));
+
+        var coins = UserData.Instance.Coins;
+        var points = Level.Points;
+        Place(spawner.coin);
+        Assert.Equal(coins + 3, UserData.Instance.Coins);
+        Assert.Equal(points + 3, Level.Points);
+
+        Place(spawner.Enemy_list[0]);
+        Assert.True(Level.YellowFlag);
+        Assert.Equal(2, Level.Lives);
+        EngineHost.Wait(1.5f);
+        Place(spawner.Enemy_list[1]);
+        Assert.False(Level.YellowFlag);
+        Assert.Equal(1, Level.Lives);
+        Assert.Equal(GUIHUD.Screens.Ingame, hud.CurrentScreen);
+    }
+
+    [Fact]
+    public void ThePauseButtonStopsTimeAndItsButtonsResumeRestartMuteAndLeave()
+    {
+        Play();
+        var effects = GameObject.Find("AudioManager").GetComponent<AudioSource>();
+
+        Tap(hud.HUDPanel["BackGround"]);
+        EngineHost.Wait(1);
+        Assert.Equal(0, Time.timeScale);
+        Assert.Equal(0, hud.PausePanel.transform.position.y);
+        var pause = hud.PausePanel["BackGround"];
+        Tap(pause["Sound"]);
+        Tap(pause["Music"]);
+        Assert.False(UserData.Instance.SoundEnabled);
+        Assert.False(UserData.Instance.MusicEnabled);
+        Tap(pause["Resume"]);
+        Assert.Equal(1, Time.timeScale);
+        Assert.NotEqual("Assets/sfx/selected/gomb.mp3", effects.clip.name);
+
+        Key(KeyCode.Escape);
+        Assert.Equal(GUIHUD.Screens.Pause, hud.CurrentScreen);
+        EngineHost.Wait(1);
+        Tap(pause["Sound"]);
+        Tap(pause["Resume"]);
+        Assert.Equal("Assets/sfx/selected/gomb.mp3", effects.clip.name);
+
+        Key(KeyCode.Escape);
+        EngineHost.Wait(1);
+        Tap(pause["Restart"]);
+        Assert.False(hud);
+        Assert.Equal(1, Time.timeScale);
+
+        Play();
+        Key(KeyCode.Escape);
+        EngineHost.Wait(1);
+        Tap(hud.PausePanel["BackGround"]["Menu"]);
+        // The menu scene is registered by the menus' own scene builder.
+        Assert.True(EngineHost.SceneName == "Menu2" || EngineHost.Log.Any(l => l.Contains("'Menu2'")));
+    }
+
+    [Fact]
+    public void LosingTheLastLifeEndsTheMatchRecordsItAndSharesTheResult()
+    {
+        StorageManager.Data<SRUser>().ID = 4;
+        Play();
+        Place(spawner.goal);
+        Place(spawner.Enemy_list[0]);
+        EngineHost.Wait(1.5f);
+        Place(spawner.Enemy_list[0]);
+        Assert.Equal(0.1f, Time.timeScale, 3);
+
+        Assert.True(EngineHost.RunUntil(() => GameObject.Find("PopUpWindow")));
+        var popup = GameObject.Find("PopUpWindow").GetComponent<CyriTiaGUIPanel>();
+        Assert.Equal("Extra life", Text(popup["Background"]["Title"]));
+        Tap(popup["Background"]["Cancel"]);
+        var fade = hud.EndGamePanel["BackGround"]["Fade"];
+        var score = Level.Score;
+        EngineHost.RunUntil(() => UserData.Instance.Coins > 0);
+        EngineHost.Frames(2);
+        Assert.Equal(score / 10, UserData.Instance.Coins);
+        Assert.Equal((score / 10).ToString(), Text(fade["Line3"]["Coins"]));
+        Assert.Equal("1:0", Text(fade["Line"]["Score"]));
+        Assert.Equal(1, UserData.Instance.CountryScores[UserData.Instance.MyTeam]);
+        Assert.Equal(1, UserData.Instance.TopScore);
+        Assert.Equal(2, UserData.Instance.EndSpeeds.Count);
+        RunUntilAnswered();
+        Assert.Contains("\"UserID\":4", GameServer.Received("SRAddScore").Single());
+
+        Tap(fade["Twitter"]);
+        var team = Teams.Get(UserData.Instance.MyTeam);
+        Assert.Contains("PostToTwitter(" + team.Name + " #" + team.ShortName + " 1 - 0", UnityPlayerActivity.Calls.Last());
+    }
+
+    [Fact]
+    public void ALifeBoughtWithCoinsIsAskedForAndTheStoreAnswersUnpaid()
+    {
+        Assert.NotNull(IAPHelper.Instance);
+        Play(coins: 5000);
+
+        Tap(Hud("Life2"));
+        var panel = PurchaseManager.Instance.panel["Background"];
+        Assert.Equal("This costs 3000 coins. Buy it?", Text(panel["Message"]));
+        Tap(panel["Cancel"]);
+        Assert.Equal(1, UserData.Instance.MaxLives);
+        Assert.Equal(GUIHUD.Screens.Pause, hud.CurrentScreen);
+        EngineHost.Wait(1);
+        Tap(hud.PausePanel["BackGround"]["Resume"]);
+
+        Tap(Hud("Life2"));
+        Tap(panel["OK"]);
+        Assert.Equal(2000, UserData.Instance.Coins);
+        Assert.Equal(2, UserData.Instance.MaxLives);
+        Assert.Equal(2, Level.Lives);
+        EngineHost.Wait(1);
+        Tap(hud.PausePanel["BackGround"]["Resume"]);
+
+        Tap(Hud("Life3"));
+        Assert.Equal("You need 40000 coins. Get more coins?", Text(panel["Message"]));
+        Tap(panel["OK"]);
+        EngineHost.Frames(5);
+        Assert.Equal(2, UserData.Instance.MaxLives);
+        Assert.Equal(2000, UserData.Instance.Coins);
+        var popup = GameObject.Find("PopUpWindow").GetComponent<CyriTiaGUIPanel>();
+        Assert.Equal("Purchase Failed.", Text(popup["Background"]["Message"]));
+    }
+}

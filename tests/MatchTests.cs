@@ -255,4 +255,90 @@ public class MatchTests : ServerTest
         var popup = GameObject.Find("PopUpWindow").GetComponent<CyriTiaGUIPanel>();
         Assert.Equal("Purchase Failed.", Text(popup["Background"]["Message"]));
     }
+
+    [Fact]
+    public void TheStartSpeedIsTheMeanOfEndSpeedsEachPulledHalfwayToTwo()
+    {
+        Assert.Equal(2, UserData.CalculateStartSpeed());
+        UserData.AddEndSpeed(6);
+        UserData.AddEndSpeed(0);
+
+        Assert.Equal(new[] { 2f, 4f, 1f }, UserData.Instance.EndSpeeds);
+        Assert.Equal(7f / 3, UserData.CalculateStartSpeed(), 4);
+    }
+
+    [Fact]
+    public void FeedMessagesFillInTheTeamsTheirTagsAndTheScore()
+    {
+        UserData.Instance.MyTeam = "Brazil";
+        UserData.Instance.EnemyTeam = "Germany";
+        Level.playerScore = 2;
+        Level.enemyScore = 1;
+        UserData.Instance.TwitterTemplate = "{HomeName} {HomeHash} {HomeScore} - {AwayScore} {AwayHash} {AwayName}";
+
+        Assert.Equal("Brazil #BRA 2 - 1 #GER Germany", UserData.TwitterFeedMessage);
+        UserData.Instance.EnemyTeam = "Atlantis";
+        Assert.StartsWith("Brazil #BRA 2 - 1 # Atlantis in #", UserData.FacebookFeedMessage);
+        Level.playerScore = Level.enemyScore = 0;
+    }
+
+    [Fact]
+    public void TimedSpeedUpsStopAtSixStepsStayInRangeAndASlowDownFadesOut()
+    {
+        Play();
+
+        Level.GameSpeed = 5.95f;
+        EngineHost.Wait(6.1f);
+        Assert.Equal(6.05f, Level.GameSpeed, 3);
+        Assert.True(Object.FindObjectOfType<GameControl>().SpeedTram1.gameObject.activeSelf);
+        Level.SlowSpeed = 1;
+        Assert.Equal(5.05f, Level.GameSpeed, 3);
+        EngineHost.Wait(1.1f);
+        Assert.Equal(6.05f, Level.GameSpeed, 3);
+
+        Level.gameSpeed = 6.98f;
+        Level.IncreaseSpeed();
+        Assert.Equal(7, Level.gameSpeed);
+        Level.gameSpeed = 1.02f;
+        Level.DecreaseSpeed();
+        Assert.Equal(1, Level.gameSpeed);
+    }
+
+    [Fact]
+    public void TeamIndicesWrapAroundAndAnUnknownKeyGivesABlankTeam()
+    {
+        var teams = Teams.Instance.TeamsList;
+        string error;
+
+        Assert.Equal(0, Teams.NextIndex(teams.Count - 1));
+        Assert.Same(teams.Last(), Teams.Previous(0));
+        Assert.Same(teams[1], Teams.Next(0));
+        Assert.All(teams, t => Assert.Equal(t, Teams.At(t.id)));
+        Assert.All(teams, t => Assert.Equal(10, t.Eloszlas.Sum()));
+        Assert.True(Teams.CheckTeamsKeyAttributes(out error));
+
+        var blank = Teams.Get("Atlantis");
+        Assert.Null(blank.ShortName);
+        Assert.Equal(8, blank.Eloszlas.Length);
+        Assert.Contains("Error: Team key not found: Atlantis", EngineHost.Log);
+    }
+
+    [Fact]
+    public void TheSpawnerPicksFreeLanesOnlyAndAPairNeedsTwo()
+    {
+        SceneList.Register();
+        EngineHost.LoadScene("main");
+        spawner = Object.FindObjectOfType<Spawner>();
+        var lanes = new[] { "s1", "s2", "s3" }.Select(n => (Spawner.SpawnLine)typeof(Spawner).GetField(n, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(spawner)).ToArray();
+
+        Assert.Equal(2, spawner.SeparateRandomPositions().Distinct().Count());
+        lanes[0].nextObjectTime = 1;
+        Assert.Equal(lanes.Skip(1), spawner.SeparateRandomPositions());
+        lanes[2].nextObjectTime = 1;
+        Assert.Same(lanes[1], spawner.RandomPosition());
+        Assert.Equal(new[] { lanes[1] }, spawner.SeparateRandomPositions());
+        lanes[1].nextObjectTime = 0.5f;
+        Assert.Null(spawner.RandomPosition());
+        Assert.Null(spawner.SeparateRandomPositions());
+    }
 }

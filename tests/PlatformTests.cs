@@ -63,4 +63,27 @@ public class PlatformTests : EngineTest
 
         Assert.Equal(1, runs);
     }
+
+    [Fact]
+    public void AdsShowAndHideTheBannerOfTheActiveNetworkButNotForAnAdFreePlayer()
+    {
+        const string AdMob = "com.RalroRo.AdMobAdInterface";
+
+        UserData.Instance.AdFree = true;
+        AdHandler.Instance.Init();
+        AdHandler.Show();
+        Assert.Empty(UnityPlayerActivity.Banners);
+
+        UserData.Instance.AdFree = false;
+        AdHandler.Instance.Init();
+        AdHandler.Show();
+        Assert.Equal(new[] { AdMob }, UnityPlayerActivity.Banners.Keys);
+        Assert.True(UnityPlayerActivity.Banners[AdMob]);
+        AdHandler.Hide();
+        Assert.False(UnityPlayerActivity.Banners[AdMob]);
+        AdHandler.Show();
+        UserData.SetAdFree();
+        AdHandler.Show();
+        Assert.False(UnityPlayerActivity.Banners[AdMob]);
+    }
 }

@@ -155,12 +155,14 @@ public class MatchTests : ServerTest
     {
         Play();
         var effects = GameObject.Find("AudioManager").GetComponent<AudioSource>();
+        var pause = hud.PausePanel["BackGround"];
+        Assert.False(pause["Resume"].Visible);
 
         Tap(hud.HUDPanel["BackGround"]);
         EngineHost.Wait(1);
         Assert.Equal(0, Time.timeScale);
         Assert.Equal(0, hud.PausePanel.transform.position.y);
-        var pause = hud.PausePanel["BackGround"];
+        Assert.True(pause["Resume"].Visible);
         Tap(pause["Sound"]);
         Tap(pause["Music"]);
         Assert.False(UserData.Instance.SoundEnabled);

@@ -120,6 +120,13 @@ public class CyriTiaGUIPanel : CyriTiaGUIBase
     public void Hide()
     {
     }
+    /// <summary>
+    /// A panel draws nothing itself, so showing or hiding it shows or hides what it holds.
+    /// </summary>
+    public override void SetVisible(bool enable, bool affectChildrens = false)
+    {
+        base.SetVisible(enable, true);
+    }
     public override void Move(Vector3 vector3)
     {
         // Children re-run Move after the panel offset is stored.

@@ -87,7 +87,7 @@ public static class MainScene
         spawner.Pick_list = new[] { spawner.goal, Prefab("DuplaScore"), Prefab("Cup"), spawner.nail, Prefab("GreenCard") };
 
         var hud = Make("GUIHUD").AddComponent<GUIHUD>();
-        hud.HUDPanel = Panel("HUDPanel", 0);
+        hud.HUDPanel = Panel("HUDPanel");
         var bar = Sprite(hud.HUDPanel, "BackGround", Gui + "ingame/pause.png", 0.5f, 0.95f, 0.1f, 0.067f, 10, true);
         Label(bar, "Home", 0.3f, 0.95f, 11);
         Sprite(bar, "HomeFlag", Gui + "flags/brazil.png", 0.4f, 0.95f, 0.06f, 0.04f, 10);
@@ -112,35 +112,34 @@ public static class MainScene
         Sprite(hud.HUDPanel, "RightSwipe", Gui + "ingame/touch.png", 0.75f, 0.4f, 0.5f, 0.6f, 2, true);
         Sprite(hud.HUDPanel, "Turbo", Gui + "ingame/turbo.png", 0.5f, 0.05f, 0.3f, 0.08f, 10, true);
 
-        // The pause and end panels rest one screen above and slide down when shown.
-        hud.PausePanel = Panel("PausePanel", 1);
-        var pause = Sprite(hud.PausePanel, "BackGround", Popup, 0.5f, 1.5f, 0.45f, 0.45f, 20);
-        Label(pause, "Title", 0.5f, 1.68f, 21).Text = "Paused";
-        Button(pause, "Resume", 0.5f, 1.59f);
-        Button(pause, "Restart", 0.5f, 1.5f);
-        Button(pause, "Menu", 0.5f, 1.41f);
-        Sprite(pause, "Sound", Gui + "ingame/sound_on.png", 0.35f, 1.33f, 0.08f, 0.053f, 22, true, Gui + "ingame/sound_off.png");
-        Sprite(pause, "Music", Gui + "ingame/music_on.png", 0.65f, 1.33f, 0.08f, 0.053f, 22, true, Gui + "ingame/music_off.png");
+        hud.PausePanel = Panel("PausePanel");
+        var pause = Sprite(hud.PausePanel, "BackGround", Popup, 0.5f, 0.5f, 0.45f, 0.45f, 20);
+        Label(pause, "Title", 0.5f, 0.68f, 21).Text = "Paused";
+        Button(pause, "Resume", 0.5f, 0.59f);
+        Button(pause, "Restart", 0.5f, 0.5f);
+        Button(pause, "Menu", 0.5f, 0.41f);
+        Sprite(pause, "Sound", Gui + "ingame/sound_on.png", 0.35f, 0.33f, 0.08f, 0.053f, 22, true, Gui + "ingame/sound_off.png");
+        Sprite(pause, "Music", Gui + "ingame/music_on.png", 0.65f, 0.33f, 0.08f, 0.053f, 22, true, Gui + "ingame/music_off.png");
 
-        hud.EndGamePanel = Panel("EndGamePanel", 1);
-        var fade = Base(Sprite(hud.EndGamePanel, "BackGround", Popup, 0.5f, 1.5f, 0.45f, 0.6f, 20), "Fade", 0.5f, 1.5f, 1, 1);
-        var line = Label(fade, "Line", 0.5f, 1.75f, 21);
+        hud.EndGamePanel = Panel("EndGamePanel");
+        var fade = Base(Sprite(hud.EndGamePanel, "BackGround", Popup, 0.5f, 0.5f, 0.45f, 0.6f, 20), "Fade", 0.5f, 0.5f, 1, 1);
+        var line = Label(fade, "Line", 0.5f, 0.75f, 21);
         line.Text = "Result";
-        Label(line, "Score", 0.5f, 1.7f, 21);
-        Sprite(line, "HomeFlag", Gui + "flags/brazil.png", 0.35f, 1.7f, 0.06f, 0.04f, 22);
-        Sprite(line, "AwayFlag", Gui + "flags/brazil.png", 0.65f, 1.7f, 0.06f, 0.04f, 22);
-        var line2 = Label(fade, "Line2", 0.35f, 1.6f, 21);
+        Label(line, "Score", 0.5f, 0.7f, 21);
+        Sprite(line, "HomeFlag", Gui + "flags/brazil.png", 0.35f, 0.7f, 0.06f, 0.04f, 22);
+        Sprite(line, "AwayFlag", Gui + "flags/brazil.png", 0.65f, 0.7f, 0.06f, 0.04f, 22);
+        var line2 = Label(fade, "Line2", 0.35f, 0.6f, 21);
         line2.Text = "Points";
-        Label(line2, "Score", 0.65f, 1.6f, 21);
-        var line3 = Label(fade, "Line3", 0.35f, 1.53f, 21);
+        Label(line2, "Score", 0.65f, 0.6f, 21);
+        var line3 = Label(fade, "Line3", 0.35f, 0.53f, 21);
         line3.Text = "Coins";
-        Label(line3, "Coins", 0.65f, 1.53f, 21);
-        Button(fade, "Restart", 0.35f, 1.42f);
-        Button(fade, "Menu", 0.65f, 1.42f);
-        Button(fade, "Facebook", 0.35f, 1.34f);
-        Button(fade, "Twitter", 0.65f, 1.34f);
+        Label(line3, "Coins", 0.65f, 0.53f, 21);
+        Button(fade, "Restart", 0.35f, 0.42f);
+        Button(fade, "Menu", 0.65f, 0.42f);
+        Button(fade, "Facebook", 0.35f, 0.34f);
+        Button(fade, "Twitter", 0.65f, 0.34f);
 
-        hud.TipPanel = Panel("TipPanel", 0);
+        hud.TipPanel = Panel("TipPanel");
         var text = Label(Sprite(hud.TipPanel, "Tips", Gui + "elements/notification_background.png", 0.5f, 0.05f, 0.125f, 0.05f, 14), "TipsText", 0, 0, 15);
         text.FixedPosition = true;
         text.LineWidth = 40;
@@ -172,12 +171,9 @@ public static class MainScene
         return (BaseFieldObject)Resources.Load("Prefabs/" + name, typeof(BaseFieldObject));
     }
 
-    /// <summary>
-    /// A panel at rest the given number of screens above.
-    /// </summary>
-    private static CyriTiaGUIPanel Panel(string name, int screensUp)
+    private static CyriTiaGUIPanel Panel(string name)
     {
-        return Make(name, null, 0, Screen.height * screensUp).AddComponent<CyriTiaGUIPanel>();
+        return Make(name).AddComponent<CyriTiaGUIPanel>();
     }
 
     private static T Element<T>(Component parent, string name, float x, float y, int depth) where T : CyriTiaGUIBase
@@ -193,7 +189,7 @@ public static class MainScene
 
     private static CyriTiaGUIBase Base(Component parent, string name, float x, float y, float width, float height)
     {
-        var element = Element<CyriTiaGUIBase>(parent, name, x, y, 0);
+        var element = Element<CyriTiaGUIBase>(parent, name, x, y, CyriTiaGUIBase.DepthInitValue);
 
         element.MaxScale = new Vector2(width, height);
 

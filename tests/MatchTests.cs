@@ -15,9 +15,9 @@ public class MatchTests : ServerTest
     private Transform ball;
 
     /// <summary>
-    /// Loads the match and runs the intro and the countdown.
+    /// Loads the match and runs the intro and the countdown; the test places the field objects.
     /// </summary>
-    private void Play(int maxLives = 1, int coins = 0, bool spawning = false)
+    private void Play(int maxLives = 1, int coins = 0)
     {
         UserData.Instance.MaxLives = maxLives;
         UserData.Instance.coins = coins;
@@ -28,11 +28,11 @@ public class MatchTests : ServerTest
         spawner = Object.FindObjectOfType<Spawner>();
         ball = BallMovement.instance.transform;
         EngineHost.Frame();
-        spawner.enabled = spawning;
+        spawner.enabled = false;
         Assert.True(EngineHost.RunUntil(() => Level.gameSpeed > 1));
     }
 
-    private string Text(CyriTiaGUIBase label)
+    private static string Text(CyriTiaGUIBase label)
     {
         return ((CyriTiaGUILabel)label).Text;
     }

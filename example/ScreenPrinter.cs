@@ -3,8 +3,9 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The "screen" command: the scene's name, its root objects, the texts of its visible labels, and
-/// where the GUI elements and immediate-mode controls are (screen pixels, origin bottom left).
+/// The "screen" command: the scene's name, its root objects, the texts of its visible labels on
+/// the screen, and where the GUI elements and immediate-mode controls are (screen pixels, origin
+/// bottom left).
 /// </summary>
 public static class ScreenPrinter
 {
@@ -17,7 +18,7 @@ public static class ScreenPrinter
             Console.WriteLine("  " + go.name);
         }
 
-        foreach (var label in UnityEngine.Object.FindObjectsOfType<CyriTiaGUILabel>().Where(l => l.Visible && !string.IsNullOrEmpty(l.Text)))
+        foreach (var label in UnityEngine.Object.FindObjectsOfType<CyriTiaGUILabel>().Where(l => l.Visible && !string.IsNullOrEmpty(l.Text) && OnScreen(l.transform.position)))
         {
             Console.WriteLine("  \"" + (label.LanguageKey != null ? LanguageManager.Get(label.LanguageKey) : label.Text) + "\"");
         }
@@ -33,5 +34,10 @@ public static class ScreenPrinter
         {
             Console.WriteLine("  [" + control.Value + "] at " + (int)(control.Key.x + control.Key.width / 2) + " " + (int)(Screen.height - control.Key.y - control.Key.height / 2));
         }
+    }
+
+    private static bool OnScreen(Vector3 p)
+    {
+        return p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height;
     }
 }

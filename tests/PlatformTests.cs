@@ -15,9 +15,11 @@ public class PlatformTests : EngineTest
         Assert.NotNull(IAPHelper.Instance);
         IAPHelper.CancelCurrentPurchase();
         IAPHelper.Init();
+        EngineHost.Frame();
         IAPHelper.QueryProducts();
         IAPHelper.Buy(PurchaseSettings.Instance.GetPurchaseItemFromName("coins"));
         IAPHelper.CancelCurrentPurchase();
+        EngineHost.Frame();
         IAPHelper.PurchaseFailed -= onFailed;
 
         Assert.Equal(new[] { "IAPSetCallbackHandlerName", "IAPInit", "IAPQueryProducts", "IAPBuy", "IAPCancel" },
@@ -60,5 +62,28 @@ public class PlatformTests : EngineTest
         MobileInputManager.OnBackPressed(() => runs++);
 
         Assert.Equal(1, runs);
+    }
+
+    [Fact]
+    public void AdsShowAndHideTheBannerOfTheActiveNetworkButNotForAnAdFreePlayer()
+    {
+        const string AdMob = "com.RalroRo.AdMobAdInterface";
+
+        UserData.Instance.AdFree = true;
+        AdHandler.Instance.Init();
+        AdHandler.Show();
+        Assert.Empty(UnityPlayerActivity.Banners);
+
+        UserData.Instance.AdFree = false;
+        AdHandler.Instance.Init();
+        AdHandler.Show();
+        Assert.Equal(new[] { AdMob }, UnityPlayerActivity.Banners.Keys);
+        Assert.True(UnityPlayerActivity.Banners[AdMob]);
+        AdHandler.Hide();
+        Assert.False(UnityPlayerActivity.Banners[AdMob]);
+        AdHandler.Show();
+        UserData.SetAdFree();
+        AdHandler.Show();
+        Assert.False(UnityPlayerActivity.Banners[AdMob]);
     }
 }

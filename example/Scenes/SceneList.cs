@@ -10,6 +10,7 @@ public static class SceneList
 
     public static void Register()
     {
+        EngineHost.AddScene("main", MainScene.Build);
         EngineHost.AddScene("Options", OptionsScene.Build);
         EngineHost.AddScene("HowToPlay", HowToPlayScene.Build);
         EngineHost.AddScene("PopUps", PopUpsScene.Build);

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using RalroRo.Managers;
+using RalroRo.Settings.Component;
 using UnityEngine;
 using UnityTest;
 using Xunit;
@@ -93,7 +95,70 @@ public class ScreenTests : EngineTest
         Tap(320, 480);
         Tap(320, 480);
         Assert.True(pages[2].activeSelf);
-        Assert.Equal(5000, PlayerPrefs.GetInt("Coins"));
+        Assert.Equal(5000, UserData.Instance.Coins);
+    }
+
+    [Fact]
+    public void TheTeamAndBallMenuTurnsByArrowsAndSwipesAndStartsTheMatchWithAnOwnedBall()
+    {
+        PlayerPrefs.SetInt("Balls", 2);
+        EngineHost.AddScene("main", () => { });
+        EngineHost.Build(PrepareMenuScene.Build);
+        EngineHost.Frame();
+        var menu = UnityEngine.Object.FindObjectOfType<PrepareMenu>();
+        string home = UserData.Instance.MyTeam, away = UserData.Instance.EnemyTeam;
+
+        Tap(menu.MYRotateRight);
+        Swipe(menu.ENEMYSwipe, 200);
+        Assert.Equal(Teams.NextKey(home), UserData.Instance.MyTeam);
+        Assert.Equal(Teams.PrevKey(away), UserData.Instance.EnemyTeam);
+        Assert.Equal(Teams.NextKey(home), menu.MyTeam.text);
+
+        Swipe(menu.BALLSwipe, -200);
+        Swipe(menu.BALLSwipe, -200);
+        Swipe(menu.BALLSwipe, -200);
+        Assert.Equal("Speed Ball", menu.Ballname.text);
+        Assert.False(menu.Start_btn.gameObject.activeSelf);
+        Assert.True(menu.ball3.transform.GetChild(0).gameObject.activeSelf && !menu.ball2.transform.GetChild(0).gameObject.activeSelf);
+        Tap(menu.BALLRotateLeft);
+        Tap(menu.Start_btn);
+        EngineHost.Frame();
+        Assert.Equal("main", EngineHost.SceneName);
+        Assert.Equal("Old School", UserData.Instance.ActiveBall);
+    }
+
+    private static void Swipe(GUIElement strip, float by)
+    {
+        var p = strip.transform.position;
+
+        EngineHost.MouseDown(p.x * Screen.width, p.y * Screen.height);
+        EngineHost.Frame();
+        EngineHost.MouseUp(p.x * Screen.width + by, p.y * Screen.height);
+        EngineHost.Frame();
+    }
+
+    [Fact]
+    public void TheLegacyMenuShowsTheSelectedFlagNumbersTheLoadedBoardAndFillsItsElements()
+    {
+        ComponentSettings.Instance.BaseGamesURL = "http://localhost:" + GameServer.Start(0) + "/games";
+        UserData.Instance.SelectedTeam = "Germany";
+        EngineHost.Build(LegacyMenuScene.Build);
+        EngineHost.Frame();
+        var menu = UnityEngine.Object.FindObjectOfType<MenuElements>();
+
+        Assert.Same(AtlasManager.Elements["Assets/GUI/flags/germany.png"], ((CyriTiaGUISprite)menu.CountryChangeFlag).AtlasItem);
+        LeaderBoardManager.GetLeaderBoard(new LeaderBoard());
+        EngineHost.RunUntil(() => NetworkManager.Requests.Count == 0);
+        Assert.Equal("3", menu.LeaderBoard["LeaderBoardElement2"]["Title2"].GetComponent<CyriTiaGUILabel>().Text);
+
+        var row = menu.LeaderBoard1;
+        row.transform.localScale = new Vector3(2, 4, 1);
+        row.SetElement(2, Teams.Get("Brazil"), "120");
+        menu.LatestResult.SetElement(Teams.Get("Brazil"), Teams.Get("Spain"), "3", "1");
+        Assert.Equal(new[] { "2.", "Brazil", "120" }, new[] { row.Title, row.Country, row.Score }.Select(t => t.GuiText.text));
+        Assert.Equal(0.1f, row.Score.transform.lossyScale.x, 4);
+        Assert.Equal(0.1f / 1.5f, row.Score.transform.lossyScale.y, 4);
+        Assert.Equal("3 - 1", menu.LatestResult.HomeScore.text + " - " + menu.LatestResult.AwayScore.text);
     }
 
     [Fact]

@@ -32,7 +32,7 @@ public class HowToPlay : MonoBehaviour
                 // coins again.
                 if (PlayerPrefs.GetInt("isFirstHowToPlay") == 0)
                 {
-                    PlayerPrefs.SetInt("Coins", 5000 + PlayerPrefs.GetInt("Coins"));
+                    UserData.AddCoins(5000);
                     PlayerPrefs.SetInt("isFirstHowToPlay", 1);
                 }
             }

@@ -166,10 +166,10 @@ public class PrepareMenu : MonoBehaviour {
 	void Update () {
 
 		if (Input.GetMouseButtonDown (0) || Input.GetMouseButton (0) || Input.GetMouseButtonUp (0)) {
-			// Start reacts only on the press frame and while visible; ActiveBall is stored 0-based
-			// again.
+			// Start reacts only on the press frame and while visible; the match plays the ball with
+			// id currentBall - 1.
 			if (Start_btn.HitTest (Input.mousePosition) && Input.GetMouseButtonDown (0) && Start_btn.gameObject.activeSelf) {
-				PlayerPrefs.SetInt ("ActiveBall", currentBall - 1);
+				UserData.Instance.ActiveBall = Balls.GetKey(currentBall - 1);
 				Instantiate (Loadlevel);
 				Application.LoadLevel ("main");
 			}

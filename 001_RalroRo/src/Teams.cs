@@ -87,12 +87,12 @@ public class Teams : ScriptableObject {
 
     public static string PrevKey(string currentKey)
     {
-        return null;
+        return Previous(Instance.TeamsList.IndexOf(Get(currentKey))).Name;
     }
 
     public static string NextKey(string currentKey)
     {
-        return null;
+        return Next(Instance.TeamsList.IndexOf(Get(currentKey))).Name;
     }
 
     public static Team RandomTeam()

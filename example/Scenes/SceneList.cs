@@ -16,5 +16,7 @@ public static class SceneList
         EngineHost.AddScene("PopUps", PopUpsScene.Build);
         EngineHost.AddScene("InAppTest", InAppTestScene.Build);
         EngineHost.AddScene("ProFeatures", ProFeaturesScene.Build);
+        EngineHost.AddScene("PrepareMenu", PrepareMenuScene.Build);
+        EngineHost.AddScene("LegacyMenu", LegacyMenuScene.Build);
     }
 }

@@ -127,6 +127,13 @@ public class CyriTiaGUIPanel : CyriTiaGUIBase
     {
         base.SetVisible(enable, true);
     }
+    /// <summary>
+    /// Likewise a panel's alpha is that of what it holds, so a panel fades as a whole.
+    /// </summary>
+    public override void SetAlpha(float alpha, bool affectChildrens = false)
+    {
+        base.SetAlpha(alpha, true);
+    }
     public override void Move(Vector3 vector3)
     {
         // Children re-run Move after the panel offset is stored.

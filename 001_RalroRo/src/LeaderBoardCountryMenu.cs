@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using RalroRo.Components;
 using RalroRo.Extensions;
 using RalroRo.Helpers;
 using RalroRo.Managers;

@@ -88,7 +88,7 @@ public class Menu : RalroRoSingleton<Menu>
 
     private void OnMoreGames(string id)
     {
-        Advertise.Chartboost.MoreGames();
+        RalroRo.Advertise.Chartboost.MoreGames();
         AudioManager.Assets_sfx_selected_gomb_mp3.Play();
     }
 

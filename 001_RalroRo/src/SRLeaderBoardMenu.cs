@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using RalroRo.Lib.AssemblySingleton;
 using RalroRo.Extensions;
 using RalroRo.Attributes;
 using RalroRo.Helpers;

@@ -98,7 +98,7 @@ public class Shop : RalroRoSingleton<Shop>
             {
                 if (ShopElements[i].HitTest(mousePosition, null))
                 {
-                    if (SelectedElement != -1)
+                    if (SelectedElement != -1 && SelectedElement != i)
                     {
                         DeselectElement(SelectedElement);
                     }

@@ -9,6 +9,11 @@ public static class MainScene
 {
     private const string Gui = "Assets/GUI/", ButtonImage = Gui + "elements/button.png", Popup = Gui + "elements/popup_background.png";
 
+    /// <summary>
+    /// A clear image, for an element that only holds others.
+    /// </summary>
+    internal const string Empty = Gui + "elements/empty.png";
+
     public static void Build()
     {
         // A match started directly, not from the team and ball selection, plays the first ball
@@ -146,7 +151,7 @@ public static class MainScene
         text.MultiLine = true;
     }
 
-    private static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0, params System.Type[] components)
+    internal static GameObject Make(string name, Transform parent = null, float x = 0, float y = 0, float z = 0, params System.Type[] components)
     {
         var go = new GameObject(name, components);
 
@@ -156,7 +161,7 @@ public static class MainScene
         return go;
     }
 
-    private static void Clips(GameObject go, params object[] clips)
+    internal static void Clips(GameObject go, params object[] clips)
     {
         var animation = go.animation ?? go.AddComponent<Animation>();
 
@@ -171,12 +176,12 @@ public static class MainScene
         return (BaseFieldObject)Resources.Load("Prefabs/" + name, typeof(BaseFieldObject));
     }
 
-    private static CyriTiaGUIPanel Panel(string name)
+    internal static CyriTiaGUIPanel Panel(string name)
     {
         return Make(name).AddComponent<CyriTiaGUIPanel>();
     }
 
-    private static T Element<T>(Component parent, string name, float x, float y, int depth) where T : CyriTiaGUIBase
+    internal static T Element<T>(Component parent, string name, float x, float y, int depth) where T : CyriTiaGUIBase
     {
         var element = Make(name, parent.transform).AddComponent<T>();
 
@@ -187,7 +192,7 @@ public static class MainScene
         return element;
     }
 
-    private static CyriTiaGUIBase Base(Component parent, string name, float x, float y, float width, float height)
+    internal static CyriTiaGUIBase Base(Component parent, string name, float x, float y, float width, float height)
     {
         var element = Element<CyriTiaGUIBase>(parent, name, x, y, CyriTiaGUIBase.DepthInitValue);
 
@@ -196,7 +201,7 @@ public static class MainScene
         return element;
     }
 
-    private static CyriTiaGUISprite Sprite(Component parent, string name, string sprite, float x, float y, float width, float height, int depth, bool button = false, string off = null)
+    internal static CyriTiaGUISprite Sprite(Component parent, string name, string sprite, float x, float y, float width, float height, int depth, bool button = false, string off = null)
     {
         var element = off == null ? Element<CyriTiaGUISprite>(parent, name, x, y, depth) : Element<CyriTiaGUISpriteSwitchable>(parent, name, x, y, depth);
 
@@ -212,7 +217,7 @@ public static class MainScene
         return element;
     }
 
-    private static CyriTiaGUILabel Label(Component parent, string name, float x, float y, int depth)
+    internal static CyriTiaGUILabel Label(Component parent, string name, float x, float y, int depth)
     {
         var label = Element<CyriTiaGUILabel>(parent, name, x, y, depth);
 
@@ -223,11 +228,14 @@ public static class MainScene
         return label;
     }
 
-    private static void Button(Component parent, string name, float x, float y)
+    internal static CyriTiaGUISprite Button(Component parent, string name, float x, float y, string caption = null, string label = "Text")
     {
-        var text = Label(Sprite(parent, name, ButtonImage, x, y, 0.12f, 0.06f, 22, true), "Text", 0, 0, 23);
+        var button = Sprite(parent, name, ButtonImage, x, y, 0.12f, 0.06f, 22, true);
+        var text = Label(button, label, 0, 0, 23);
 
         text.FixedPosition = true;
-        text.Text = name;
+        text.Text = caption ?? name;
+
+        return button;
     }
 }

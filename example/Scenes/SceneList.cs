@@ -10,11 +10,19 @@ public static class SceneList
 
     public static void Register()
     {
+        EngineHost.AddScene("ApplicationStateManager", ApplicationStateManagerScene.Build);
+        EngineHost.AddScene("Logo", LogoScene.Build);
+        EngineHost.AddScene("Menu2", MenuScene.Build);
+        EngineHost.AddScene("Loading", LoadingScene.Build);
         EngineHost.AddScene("main", MainScene.Build);
         EngineHost.AddScene("Options", OptionsScene.Build);
         EngineHost.AddScene("HowToPlay", HowToPlayScene.Build);
         EngineHost.AddScene("PopUps", PopUpsScene.Build);
         EngineHost.AddScene("InAppTest", InAppTestScene.Build);
         EngineHost.AddScene("ProFeatures", ProFeaturesScene.Build);
+        EngineHost.AddScene("Shop", ShopScene.Build);
+        EngineHost.AddScene("LeaderBoards", LeaderBoardsScene.Build);
+        EngineHost.AddScene("CountrySelect", CountrySelectScene.Build);
+        EngineHost.AddScene("Loading_Menu", LoadingScene.BuildMenu);
     }
 }

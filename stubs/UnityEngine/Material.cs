@@ -46,6 +46,13 @@ namespace UnityEngine
             properties[propertyName] = value;
         }
 
+        public float GetFloat(string propertyName)
+        {
+            object value;
+
+            return properties.TryGetValue(propertyName, out value) ? (float)value : 0;
+        }
+
         public void SetTextureOffset(string propertyName, Vector2 offset)
         {
             properties[propertyName + "_ST"] = offset;

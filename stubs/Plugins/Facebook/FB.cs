@@ -55,19 +55,21 @@ public static class FB
 
     public static void API(string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)
     {
+        object reply = null;
+
         if (IsLoggedIn && method == HttpMethod.POST && query == "me/feed")
         {
             Posts.Add(formData["message"]);
-            Answer(callback, new { id = UserId + "_" + Posts.Count }, null);
+            reply = new { id = UserId + "_" + Posts.Count };
         }
         else if (IsLoggedIn && method == HttpMethod.GET && query == AppId + "/scores")
         {
-            Answer(callback, new { data = Scores }, null);
+            reply = new { data = Scores.ToArray() };
         }
-        else
-        {
-            Answer(callback, null, IsLoggedIn ? "Unsupported request: " + query : "An active access token must be used");
-        }
+
+        string error = IsLoggedIn ? "Unsupported request: " + query : "An active access token must be used";
+
+        FBRequests.Later(() => Answer(callback, reply, error));
     }
 
     public static void Feed(string toId = "", string link = "", string linkName = "", string linkCaption = "", string linkDescription = "", string picture = "", string mediaSource = "", string actionName = "", string actionLink = "", string reference = "", Dictionary<string, string[]> properties = null, FacebookDelegate callback = null)

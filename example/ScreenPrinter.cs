@@ -3,9 +3,9 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The "screen" command: the scene's name, its root objects, the texts of its visible labels on
-/// the screen, and where the GUI elements and immediate-mode controls are (screen pixels, origin
-/// bottom left).
+/// The "screen" command: the scene's name, its root objects, and where the texts of its visible
+/// labels, the GUI elements and the immediate-mode controls are on the screen (screen pixels,
+/// origin bottom left).
 /// </summary>
 public static class ScreenPrinter
 {
@@ -20,7 +20,7 @@ public static class ScreenPrinter
 
         foreach (var label in UnityEngine.Object.FindObjectsOfType<CyriTiaGUILabel>().Where(l => l.Visible && !string.IsNullOrEmpty(l.Text) && OnScreen(l.transform.position)))
         {
-            Console.WriteLine("  \"" + (label.LanguageKey != null ? LanguageManager.Get(label.LanguageKey) : label.Text) + "\"");
+            Console.WriteLine("  \"" + (label.LanguageKey != null ? LanguageManager.Get(label.LanguageKey) : label.Text) + "\" at " + (int)label.transform.position.x + " " + (int)label.transform.position.y);
         }
 
         foreach (var element in UnityEngine.Object.FindObjectsOfType<GUIElement>().Where(e => e.enabled && !(e is GUIText && string.IsNullOrEmpty(((GUIText)e).text))))

@@ -41,6 +41,11 @@ public abstract class EngineTest : IDisposable
         InputManager.IsButtonPressed = false;
         SetStatic(typeof(UserData), "instance", null);
         SetStatic(typeof(AdHandler), "isInitialized", false);
+
+        foreach (var e in new[] { "OnLeaderBoardLoaded", "OnLeaderBoardLoadCancelled", "OnScoreUpdated", "OnTableChanged" })
+        {
+            SetStatic(typeof(LeaderBoardManager), e, (Action)(() => { }));
+        }
     }
 
     protected static object GetStatic(Type type, string field)

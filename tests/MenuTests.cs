@@ -279,6 +279,14 @@ public class MenuTests : ServerTest
         Assert.Equal("Kick off!", Text(Object.FindObjectOfType<Loading>().Panel["Play"]));
         Tap(0, 0, 1);
         Assert.Equal("main", EngineHost.SceneName);
+
+        // The menu's loading screen goes to the menu unless a scene is queued.
+        GameManager.NextScene = null;
+        Load("Loading_Menu");
+        EngineHost.Frames(30);
+        Assert.Equal("Tap to Continue...", Text(Object.FindObjectOfType<Loading_Menu>().Panel["Play"]));
+        Tap(0, 0, 1);
+        Assert.Equal("Menu2", EngineHost.SceneName);
     }
 
     [Fact]

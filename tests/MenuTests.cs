@@ -171,7 +171,9 @@ public class MenuTests : ServerTest
         Load("Menu2");
         var menu = Menu.Instance;
 
-        Tap(menu.MenuPanel["BackGround"]["LeaderBoard"], 75);
+        Tap(menu.MenuPanel["BackGround"]["LeaderBoard"], 30);
+        Assert.InRange(((CyriTiaGUILabel)menu.MenuPanel["BackGround"]["LeaderBoard"]["Text"]).ColorTint.a, 0.2f, 0.8f);
+        EngineHost.Frames(45);
         RunUntilAnswered();
         var board = menu.LeaderBoardPanel["Background"];
 

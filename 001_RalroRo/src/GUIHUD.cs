@@ -63,7 +63,6 @@ public class GUIHUD : RalroRoSingleton<GUIHUD>
         UserData.Instance.OnCoinChanged -= OnCoinChanged;
         UserData.Instance.OnCoinChanged += OnCoinChanged;
 
-        AdHandler.Instance.Init();
         AdHandler.Show();
         ShowTips(null);
     }

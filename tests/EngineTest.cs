@@ -48,6 +48,22 @@ public abstract class EngineTest : IDisposable
         }
     }
 
+    /// <summary>
+    /// A touch down and up at a screen point, then frames for what the tap starts.
+    /// </summary>
+    protected static void Tap(float x, float y, int frames = 15)
+    {
+        EngineHost.MouseDown(x, y);
+        EngineHost.Frame();
+        EngineHost.MouseUp(x, y);
+        EngineHost.Frames(frames);
+    }
+
+    protected static void Tap(Component at, int frames = 15)
+    {
+        Tap(at.transform.position.x, at.transform.position.y, frames);
+    }
+
     protected static object GetStatic(Type type, string field)
     {
         return type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);

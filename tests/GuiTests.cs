@@ -58,16 +58,6 @@ public class GuiTests : EngineTest
         return UnityEngine.Object.FindObjectsOfType<SpriteManager>().SelectMany(m => m.sprites).Where(s => s.client == c.gameObject && !s.hidden).ToList();
     }
 
-    private static void Tap(Component at)
-    {
-        var p = at.transform.position;
-
-        EngineHost.MouseDown(p.x, p.y);
-        EngineHost.Frame();
-        EngineHost.MouseUp(p.x, p.y);
-        EngineHost.Frames(15);
-    }
-
     [Fact]
     public void APanelTakesTheScreenAndPlacesItsChildrenOnItsGrid()
     {

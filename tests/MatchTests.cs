@@ -44,16 +44,6 @@ public class MatchTests : ServerTest
         return name == "Score" || name == "Points" ? bar["RedBase"][name] : name.StartsWith("Life") ? bar["Lives"][name] : hud.HUDPanel[name];
     }
 
-    private static void Tap(CyriTiaGUIBase at)
-    {
-        var p = at.transform.position;
-
-        EngineHost.MouseDown(p.x, p.y);
-        EngineHost.Frame();
-        EngineHost.MouseUp(p.x, p.y);
-        EngineHost.Frames(15);
-    }
-
     private static void Key(KeyCode key)
     {
         EngineHost.KeyDown(key);

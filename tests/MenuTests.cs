@@ -18,19 +18,6 @@ public class MenuTests : ServerTest
         EngineHost.Frame();
     }
 
-    private static void Tap(float x, float y, int frames = 15)
-    {
-        EngineHost.MouseDown(x, y);
-        EngineHost.Frame();
-        EngineHost.MouseUp(x, y);
-        EngineHost.Frames(frames);
-    }
-
-    private static void Tap(Component at, int frames = 15)
-    {
-        Tap(at.transform.position.x, at.transform.position.y, frames);
-    }
-
     /// <summary>
     /// Presses, moves by the steps one a frame, ends with a one-pixel move so that little speed is
     /// left, and lets go.

@@ -25,15 +25,12 @@ public class ScreenTests : EngineTest
 
     private static void Tap(float x, float y)
     {
-        EngineHost.MouseDown(x, y);
-        EngineHost.Frame();
-        EngineHost.MouseUp(x, y);
-        EngineHost.Frame();
+        Tap(x, y, 1);
     }
 
     private static void Tap(GUIElement element)
     {
-        Tap(element.transform.position.x * Screen.width, element.transform.position.y * Screen.height);
+        Tap(element.transform.position.x * Screen.width, element.transform.position.y * Screen.height, 1);
     }
 
     private static void Click(string control)

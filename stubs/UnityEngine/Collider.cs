@@ -26,11 +26,6 @@ namespace UnityEngine
 
         public Bounds bounds
         {
-            get { return WorldBounds; }
-        }
-
-        internal Bounds WorldBounds
-        {
             get
             {
                 Vector3 scale = transform.lossyScale;

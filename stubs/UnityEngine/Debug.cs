@@ -18,11 +18,6 @@ namespace UnityEngine
             Write(message == null ? "Null" : message.ToString());
         }
 
-        public static void LogWarning(object message)
-        {
-            Write("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Write("Error: " + message);

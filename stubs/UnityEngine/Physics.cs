@@ -27,7 +27,7 @@ namespace UnityEngine
         {
             Vector3 end = origin + direction / direction.magnitude * distance;
 
-            return Colliders().Any(c => Hits(c.WorldBounds, origin, end));
+            return Colliders().Any(c => Hits(c.bounds, origin, end));
         }
 
         private static bool Hits(Bounds b, Vector3 from, Vector3 to)
@@ -71,7 +71,7 @@ namespace UnityEngine
                 {
                     Collider a = all[i], b = all[j];
 
-                    if (a.gameObject != b.gameObject && (a.GetComponent<Rigidbody>() || b.GetComponent<Rigidbody>()) && a.WorldBounds.Intersects(b.WorldBounds))
+                    if (a.gameObject != b.gameObject && (a.GetComponent<Rigidbody>() || b.GetComponent<Rigidbody>()) && a.bounds.Intersects(b.bounds))
                     {
                         now.Add(Tuple.Create(a, b));
                     }

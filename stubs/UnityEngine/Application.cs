@@ -7,7 +7,7 @@ namespace UnityEngine
 {
     public static class Application
     {
-        internal static string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "RalroRo");
+        internal static string dataFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create), "RalroRo");
 
         internal static NetworkReachability reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 

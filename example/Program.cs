@@ -7,8 +7,8 @@ using UnityEngine;
 /// <summary>
 /// The start: registers the scenes in build order, loads the first (or the one named in the
 /// arguments), runs frames in real time and reads the device's input from stdin, one command a
-/// line: tap X Y, down X Y, move X Y, up X Y, key NAME, wait SECONDS, screen, quit. The end of the
-/// input quits.
+/// line: tap X Y, down X Y, move X Y, up X Y, key NAME, wait SECONDS, screen, pause, resume, quit.
+/// The end of the input quits.
 /// </summary>
 public static class Program
 {
@@ -91,6 +91,12 @@ public static class Program
                 break;
             case "screen":
                 ScreenPrinter.Print();
+                break;
+            case "pause":
+                EngineHost.Pause(true);
+                break;
+            case "resume":
+                EngineHost.Pause(false);
                 break;
             case "quit":
                 EngineHost.Quit();

@@ -64,6 +64,17 @@ public abstract class EngineTest : IDisposable
         Tap(at.transform.position.x, at.transform.position.y, frames);
     }
 
+    /// <summary>
+    /// A key pressed for a frame, then frames for what it starts.
+    /// </summary>
+    protected static void Key(KeyCode key, int frames = 30)
+    {
+        EngineHost.KeyDown(key);
+        EngineHost.Frame();
+        EngineHost.KeyUp(key);
+        EngineHost.Frames(frames);
+    }
+
     protected static object GetStatic(Type type, string field)
     {
         return type.GetField(field, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).GetValue(null);

@@ -44,14 +44,6 @@ public class MatchTests : ServerTest
         return name == "Score" || name == "Points" ? bar["RedBase"][name] : name.StartsWith("Life") ? bar["Lives"][name] : hud.HUDPanel[name];
     }
 
-    private static void Key(KeyCode key)
-    {
-        EngineHost.KeyDown(key);
-        EngineHost.Frame();
-        EngineHost.KeyUp(key);
-        EngineHost.Frames(30);
-    }
-
     /// <summary>
     /// Puts a field object in the ball's lane just in front of it, as the spawner places one.
     /// </summary>
@@ -161,9 +153,12 @@ public class MatchTests : ServerTest
         Assert.Equal(1, Time.timeScale);
         Assert.NotEqual("Assets/sfx/selected/gomb.mp3", effects.clip.name);
 
-        Key(KeyCode.Escape);
+        // The device's pause pauses the match too; its resume leaves it paused.
+        EngineHost.Pause(true);
+        EngineHost.Pause(false);
         Assert.Equal(GUIHUD.Screens.Pause, hud.CurrentScreen);
         EngineHost.Wait(1);
+        Assert.Equal(0, Time.timeScale);
         Tap(pause["Sound"]);
         Tap(pause["Resume"]);
         Assert.Equal("Assets/sfx/selected/gomb.mp3", effects.clip.name);

@@ -49,6 +49,11 @@ public class MenuTests : ServerTest
         return ((CyriTiaGUISprite)sprite).AtlasItem;
     }
 
+    private static AudioSource Music()
+    {
+        return GameObject.Find("AudioManager").GetComponents<AudioSource>()[1];
+    }
+
     [Fact]
     public void StartUpRunsItsStepsLogsInAndLoadsTheLogoAndPauseAndQuitSaveAndEndTheSession()
     {
@@ -134,21 +139,28 @@ public class MenuTests : ServerTest
         Assert.False(UserData.Instance.MusicEnabled);
         Assert.Same(AtlasManager.Elements["Assets/GUI/ingame/sound_off.png"], Shown(menu["Sound"]));
         Assert.Same(AtlasManager.Elements["Assets/GUI/ingame/music_off.png"], Shown(menu["Music"]));
+        Assert.EndsWith("ingame_loop.mp3", Music().clip.name);
+        Assert.True(Music().mute);
         Tap(menu["Music"]);
         Tap(menu["MoreGames"]);
         Assert.True(UserData.Instance.MusicEnabled);
+        Assert.False(Music().mute);
         Assert.Contains("ChartboostMoreGames()", UnityPlayerActivity.Calls);
         Assert.Same(AtlasManager.Elements["Assets/GUI/ingame/music_on.png"], Shown(menu["Music"]));
 
+        // The next start keeps the music off as the player left it.
         NewProcess();
+        UserData.Instance.MusicEnabled = false;
         Load("Menu2");
         RunUntilAnswered();
         Assert.Single(GameServer.Received("SRAddUser"));
         Assert.Equal(id, StorageManager.Data<SRUser>().ID);
+        Assert.Same(AtlasManager.Elements["Assets/GUI/ingame/music_off.png"], Shown(Menu.Instance.MenuPanel["BackGround"]["Music"]));
+        Assert.True(Music().mute);
     }
 
     [Fact]
-    public void TheLeaderboardFadesInWithTheCountriesRankedAndThePlayersTeamMarkedAndBackFadesOut()
+    public void TheLeaderboardFadesInWithTheCountriesRankedAndThePlayersTeamMarkedAndTheBackKeyFadesOutThenQuits()
     {
         UserData.Instance.MyTeam = "Germany";
         UserData.Instance.CountryScores["Germany"] = 3;
@@ -158,6 +170,7 @@ public class MenuTests : ServerTest
         Load("Menu2");
         var menu = Menu.Instance;
 
+        Tap(menu.MenuPanel["BackGround"]["Sound"]);
         Tap(menu.MenuPanel["BackGround"]["LeaderBoard"], 30);
         Assert.InRange(((CyriTiaGUILabel)menu.MenuPanel["BackGround"]["LeaderBoard"]["Text"]).ColorTint.a, 0.2f, 0.8f);
         EngineHost.Frames(45);
@@ -171,10 +184,17 @@ public class MenuTests : ServerTest
         Assert.Equal(Color.white, board["Scores"]["Argentina"]["Name"].GetComponent<CyriTiaGUILabel>().ColorTint);
         Assert.Equal("Your score with Germany: 3", Text(board["FrontLayer"]["TitleBottom"]["YourScore"]));
 
-        Tap(board["FrontLayer"]["TitleTop"]["BackButton"], 75);
+        // The back key goes back to the menu, whose switches show what they were left at; there it quits.
+        Key(KeyCode.Escape, 75);
+        Assert.False(EngineHost.HasQuit);
         Assert.True(menu.MenuPanel.gameObject.activeSelf);
         Assert.False(menu.LeaderBoardPanel.gameObject.activeSelf);
         Assert.Equal(1, ((CyriTiaGUILabel)menu.MenuPanel["BackGround"]["LeaderBoard"]["Text"]).ColorTint.a);
+        Assert.Same(AtlasManager.Elements["Assets/GUI/ingame/sound_off.png"], Shown(menu.MenuPanel["BackGround"]["Sound"]));
+        Tap(menu.MenuPanel["BackGround"]["Sound"]);
+        Assert.True(UserData.Instance.SoundEnabled);
+        Key(KeyCode.Escape);
+        Assert.True(EngineHost.HasQuit);
     }
 
     [Fact]
@@ -233,6 +253,14 @@ public class MenuTests : ServerTest
         Assert.Contains(2, UserData.Instance.AvailableBalls);
         Assert.False(ball["Lock"].Visible);
         Assert.Equal("Play", Text(panel["PlayButton"]));
+
+        // The coin counter asks the store, which answers unpaid; the game runs on after it.
+        Assert.NotNull(IAPHelper.Instance);
+        Tap(panel["Coins"]);
+        var popup = Object.FindObjectsOfType<CyriTiaGUIPanel>().Single(p => p.name == "PopUpWindow");
+        Assert.Equal("Purchase Failed.", Text(popup["Background"]["Message"]));
+        Assert.Equal(1, Time.timeScale);
+        Tap(popup["Background"]["Cancel"]);
 
         Tap(panel["PlayButton"]);
         Assert.Equal("Germany", UserData.Instance.MyTeam);
@@ -348,7 +376,7 @@ public class MenuTests : ServerTest
         RunUntilAnswered();
         var country = LeaderBoardCountryMenu.Instance.ScoresPanel["Background"];
         row = country["Scores"].Elements.Values.Single();
-        Assert.Equal(new[] { "1", "3", "7" }, new[] { "Number", "Name", "Score" }.Select(l => Text(row[l])));
+        Assert.Equal(new[] { "1", "Netherlands", "7" }, new[] { "Number", "Name", "Score" }.Select(l => Text(row[l])));
         Assert.Equal("Your Total Goals: 9", Text(country["FrontLayer"]["TitleBottom"]["BestScore_Label"]));
 
         Tap(country["FrontLayer"]["TitleTop"]["BackButton"]);
@@ -356,7 +384,7 @@ public class MenuTests : ServerTest
     }
 
     [Fact]
-    public void TheCountryListSnapsToTheNearestCountryStoresItAndRefreshesThePitch()
+    public void TheCountryListSnapsToTheNearestCountryRefreshesThePitchAndKeepsItAtQuit()
     {
         Load("CountrySelect");
         var select = Object.FindObjectOfType<CountrySelect>();
@@ -376,5 +404,10 @@ public class MenuTests : ServerTest
         Assert.Equal(nearest, UserData.Instance.SelectedTeam);
         Assert.Equal(480, countries[nearest].transform.position.y, 0);
         Assert.All(players, row => Assert.NotNull(row.Single(p => p.activeSelf).renderer.material.mainTexture));
+
+        // Quitting keeps the country for the next start.
+        EngineHost.Quit();
+        NewProcess();
+        Assert.Equal(nearest, UserData.Instance.SelectedTeam);
     }
 }

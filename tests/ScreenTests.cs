@@ -164,6 +164,7 @@ public class ScreenTests : EngineTest
         EngineHost.Build(PopUpsScene.Build);
         var parent = GameObject.Find("Game").AddComponent<Parent>();
         EngineHost.Frame();
+        Assert.True(Camera.main.orthographicSize > 0);
         var tutorial = UnityEngine.Object.FindObjectOfType<PopUpTutorial>();
         var offer = UnityEngine.Object.FindObjectOfType<Continue>();
         var adFree = UnityEngine.Object.FindObjectOfType<ADFree>();
@@ -179,7 +180,7 @@ public class ScreenTests : EngineTest
     }
 
     [Fact]
-    public void ProTimeCountsDownAndPurchasesSetWhatTheyName()
+    public void ProTimeCountsDownOutlivesAQuitAndPurchasesSetWhatTheyName()
     {
         EngineHost.Build(ProFeaturesScene.Build);
         EngineHost.Frame();
@@ -189,6 +190,13 @@ public class ScreenTests : EngineTest
         EngineHost.Frames(3);
         Assert.StartsWith("Pro time: 4:5", ProFeatures.text.text);
         Assert.True(ProFeatures.isProFeaturesActived() && ProFeatures.isRewardReceived);
+
+        // Quitting keeps the pro time for the next start.
+        EngineHost.Quit();
+        ProFeatures.Availability = default(DateTime);
+        EngineHost.Build(ProFeaturesScene.Build);
+        EngineHost.Frame();
+        Assert.True(ProFeatures.isProFeaturesTimeActived());
 
         ProFeatures.Availability = DateTime.Now;
         EngineHost.Frames(3);

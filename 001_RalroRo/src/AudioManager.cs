@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The game's sounds, one member a sound file named after its asset path, and the switches for
 /// the sound effects and the music. A sound plays through the AudioSource of its group, on an
-/// object kept across scenes, unless its group is muted.
+/// object kept across scenes, unless its group is muted; muting a group also mutes its source, so
+/// what is playing goes quiet.
 /// </summary>
 public static class AudioManager
 {
@@ -71,20 +72,24 @@ public static class AudioManager
     public static void MuteSoundEffects()
     {
         effectsMuted = true;
+        Source(false).mute = true;
     }
 
     public static void UnMuteSoundEffects()
     {
         effectsMuted = false;
+        Source(false).mute = false;
     }
 
     public static void MuteMusic()
     {
         musicMuted = true;
+        Source(true).mute = true;
     }
 
     public static void UnMuteMusic()
     {
         musicMuted = false;
+        Source(true).mute = false;
     }
 }

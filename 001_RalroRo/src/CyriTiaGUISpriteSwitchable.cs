@@ -16,6 +16,7 @@ public class CyriTiaGUISpriteSwitchable : CyriTiaGUISprite
     /// </summary>
     public override void Switch(bool on)
     {
+        On = on;
         if (on)
         {
             SetTexture(SpriteName);

@@ -30,6 +30,7 @@ public class Menu : RalroRoSingleton<Menu>
         Time.timeScale = 1;
         InputManager.AddToTop(MenuPanel, OnMenuPanelTouch);
         SetSound();
+        SetMusic();
         FadingInProgress = false;
         // An ID of -1 means the user has not yet been registered with the leaderboard server.
         if (StorageManager.Data<SRUser>().ID == -1)
@@ -43,7 +44,11 @@ public class Menu : RalroRoSingleton<Menu>
 
     public void Update()
     {
-        MobileInputManager.OnBackPressed(Application.Quit);
+        // The other panels take the back key back to the menu; only the menu's own panel quits.
+        if (MenuPanel.gameObject.activeSelf && !FadingInProgress)
+        {
+            MobileInputManager.OnBackPressed(Application.Quit);
+        }
     }
 
     /// <summary>

@@ -169,6 +169,7 @@ public class PurchaseManager : RalroRoSingleton <PurchaseManager>
 	{
 		IAPHelper.QueryProductsSuccess -= OnSpoofSuccess;
 		IAPHelper.QueryProductsFailed -= OnSpoofFailed;
+		GameManager.Resume ();
 		
 		PopUpWindow.Hide ();
 		if(CurrentCallBack != null)
@@ -204,6 +205,7 @@ public class PurchaseManager : RalroRoSingleton <PurchaseManager>
 		IAPHelper.PurchaseSuccess -= OnCoinsBuySuccess;
 		IAPHelper.PurchaseFailed -= OnCoinsBuyFailed;
 		IAPHelper.PurchaseCancelled -= OnCoinsBuyCancelled;
+		GameManager.Resume ();
 		
 		// Only the "coins" product grants 75000 coins and ad-free; any other id just closes the
 		// popup.
@@ -242,6 +244,7 @@ public class PurchaseManager : RalroRoSingleton <PurchaseManager>
 		IAPHelper.PurchaseSuccess -= OnCoinsBuySuccess;
 		IAPHelper.PurchaseFailed -= OnCoinsBuyFailed;
 		IAPHelper.PurchaseCancelled -= OnCoinsBuyCancelled;
+		GameManager.Resume ();
 		
 		PopUpWindow.Hide ();
 		if(CurrentCallBack != null)
@@ -263,6 +266,7 @@ public class PurchaseManager : RalroRoSingleton <PurchaseManager>
 		IAPHelper.PurchaseSuccess -= OnCoinsBuySuccess;
 		IAPHelper.PurchaseFailed -= OnCoinsBuyFailed;
 		IAPHelper.PurchaseCancelled -= OnCoinsBuyCancelled;
+		GameManager.Resume ();
 		
 		PopUpWindow.Hide ();
 		if(CurrentCallBack != null)

@@ -211,7 +211,7 @@ public class SRLeaderBoardMenu : RalroRoSingleton<SRLeaderBoardMenu>
 	
 	void Update ()
 	{
-		MobileInputManager.OnBackPressed (BackToMenuAction);
+		MobileInputManager.OnBackPressed (() => BackToMainMenu (null));
 		RalroRoSingleton<SRLeaderBoardMenu>.Instance.ScoresPanel.Transform (true);
 		
 		if(SRLeaderBoardManager.Response != null)

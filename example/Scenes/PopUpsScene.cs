@@ -8,7 +8,11 @@ public static class PopUpsScene
 {
     public static void Build()
     {
-        SceneObjects.MainCamera().gameObject.AddComponent<SafeFrame>().AdditionalCameras = new Camera[0];
+        var safe = SceneObjects.MainCamera().gameObject.AddComponent<SafeFrame>();
+
+        // The portrait screen the scene is made for, 640x960.
+        safe.SafeAspect = 640f / 960;
+        safe.AdditionalCameras = new Camera[0];
 
         var parent = SceneObjects.Object("Game");
         var tutorial = SceneObjects.Object("Tutorial", parent).AddComponent<PopUpTutorial>();

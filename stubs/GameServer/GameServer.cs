@@ -9,6 +9,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 using RalroRo.Extensions;
 using RalroRo.Helpers;
 
@@ -53,6 +54,12 @@ public static class GameServer
     /// One copy per user id and type name.
     /// </summary>
     private static readonly Dictionary<string, Dictionary<string, string>> backups = new Dictionary<string, Dictionary<string, string>>();
+
+    /// <summary>
+    /// Each country's name by its ID, as the game's own team data gives it.
+    /// </summary>
+    private static readonly Dictionary<int, string> countryNames = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "Teams.json")))["fields"]["TeamsList"]
+        .ToDictionary(t => (int)t["id"], t => (string)t["Name"]);
 
     private static readonly Dictionary<string, string> templates = new Dictionary<string, string>
     {
@@ -235,8 +242,8 @@ public static class GameServer
             case "LeaderBoard":
                 return CryptoHelper.Encrypt(LeaderBoard(int.Parse(request.QueryString["id"])));
             case "CountryLeaderBoard":
-                // LeaderBoardEntry rows, one a country (named by its ID), in plain text.
-                return Ranked(countryTotals).Select(c => new { Name = c.Key.ToString(), Score = c.Value }).ToList().ToJson();
+                // LeaderBoardEntry rows, one a country, in plain text.
+                return Ranked(countryTotals).Select(c => new { Name = countryNames[c.Key], Score = c.Value }).ToList().ToJson();
             case "InsertLeaderBoardEntry":
             case "AddToLeaderBoardEntry":
                 var entry = body.FromJsonString<LeaderBoardTableEntry>();

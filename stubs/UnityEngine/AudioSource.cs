@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AudioSource: no sound here; it keeps what it last played.
+// Stand-in for UnityEngine.AudioSource: no sound here; it keeps what it last played and whether it is muted.
 namespace UnityEngine
 {
     public class AudioSource : Behaviour
@@ -6,6 +6,8 @@ namespace UnityEngine
         public AudioClip clip;
 
         public float volume = 1;
+
+        public bool mute;
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {

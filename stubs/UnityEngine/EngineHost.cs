@@ -198,7 +198,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The device closes the app: OnApplicationQuit reaches every running script.
+        /// The device closes the app: OnApplicationQuit reaches every running script, then every object
+        /// is disabled and destroyed.
         /// </summary>
         public static void Quit()
         {

@@ -415,6 +415,12 @@ namespace UnityEngine
             {
                 hasQuit = true;
                 SendToAll("OnApplicationQuit");
+
+                // Then, as Unity, every object is disabled and destroyed.
+                foreach (GameObject go in SceneObjects().Where(go => ReferenceEquals(go.transform.parent, null)))
+                {
+                    DestroyNow(go);
+                }
             }
         }
 

@@ -3,8 +3,8 @@ using UnityEngine;
 /// <summary>
 /// The game's sounds, one member a sound file named after its asset path, and the switches for
 /// the sound effects and the music. A sound plays through the AudioSource of its group, on an
-/// object kept across scenes, unless its group is muted; muting a group also mutes its source, so
-/// what is playing goes quiet.
+/// object kept across scenes, unless that source is muted; muting a group mutes its source, so what
+/// is playing goes quiet.
 /// </summary>
 public static class AudioManager
 {
@@ -27,7 +27,7 @@ public static class AudioManager
 
         public void PlayWithVolume(float volume)
         {
-            if (music ? musicMuted : effectsMuted)
+            if (Source(music).mute)
             {
                 return;
             }
@@ -46,10 +46,6 @@ public static class AudioManager
     public static readonly Sound Assets_sfx_selected_InGame_Goal_mp3 = new Sound("Assets/sfx/selected/InGame/Goal.mp3");
     public static readonly Sound Assets_sfx_selected_InGame_ingame_loop_mp3 = new Sound("Assets/sfx/selected/InGame/ingame_loop.mp3", true);
     public static readonly Sound Assets_sfx_Nail_mp3 = new Sound("Assets/sfx/Nail.mp3");
-
-    private static bool effectsMuted;
-
-    private static bool musicMuted;
 
     private static AudioSource effects;
 
@@ -71,25 +67,21 @@ public static class AudioManager
 
     public static void MuteSoundEffects()
     {
-        effectsMuted = true;
         Source(false).mute = true;
     }
 
     public static void UnMuteSoundEffects()
     {
-        effectsMuted = false;
         Source(false).mute = false;
     }
 
     public static void MuteMusic()
     {
-        musicMuted = true;
         Source(true).mute = true;
     }
 
     public static void UnMuteMusic()
     {
-        musicMuted = false;
         Source(true).mute = false;
     }
 }

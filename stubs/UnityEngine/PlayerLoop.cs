@@ -417,10 +417,18 @@ namespace UnityEngine
                 SendToAll("OnApplicationQuit");
 
                 // Then, as Unity, every object is disabled and destroyed.
-                foreach (GameObject go in SceneObjects().Where(go => ReferenceEquals(go.transform.parent, null)))
-                {
-                    DestroyNow(go);
-                }
+                DestroyAll();
+            }
+        }
+
+        /// <summary>
+        /// Destroys every object, the kept ones too, with all it holds.
+        /// </summary>
+        private static void DestroyAll()
+        {
+            foreach (GameObject go in SceneObjects().Where(go => ReferenceEquals(go.transform.parent, null)))
+            {
+                DestroyNow(go);
             }
         }
 
@@ -429,11 +437,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Reset()
         {
-            foreach (GameObject go in SceneObjects().Where(go => ReferenceEquals(go.transform.parent, null)))
-            {
-                DestroyNow(go);
-            }
-
+            DestroyAll();
             sceneObjects.Clear();
             coroutines.Clear();
             invokes.Clear();

@@ -160,6 +160,9 @@ public class GuiTests : EngineTest
         label.DropShadow = true;
         label.SetText("Hey!");
         Assert.Equal(8, Quads(label).Count);
+        label.SetAlpha(0);
+        label.SetText("Ho!");
+        Assert.All(Quads(label), q => Assert.Equal(0, q.color.a));
 
         keyed.SetText("@key/tip_8");
         var text = LanguageManager.Get("tip_8");
@@ -168,11 +171,36 @@ public class GuiTests : EngineTest
 
         keyed.LineWidth = 10;
         keyed.SetText("Hello World");
-        Assert.Equal(7, Quads(keyed).Count);
+        Assert.Equal(10, Quads(keyed).Count);
+        var lineHeight = keyed.Position.height;
         keyed.MultiLine = true;
         keyed.SetText("Hello big World");
         Assert.Equal(14, Quads(keyed).Count);
         Assert.Equal(2, Quads(keyed).Select(s => s.offset.y).Distinct().Count());
+        Assert.Equal(2 * lineHeight, keyed.Position.height, 3);
+
+        // A text as long as the width fits whole.
+        keyed.MultiLine = false;
+        keyed.LineWidth = 2;
+        keyed.SetText("Hi");
+        Assert.Equal(2, Quads(keyed).Count);
+    }
+
+    [Fact]
+    public void ATallImageIsHitOverItsWholeHeightAndClearedManagersAreMadeAnew()
+    {
+        AtlasManager.Elements["tall"] = new AtlasItem { Name = "tall", rect = new Rect(0, 0, 64, 128) };
+        var sprite = new GameObject("Sprite").AddComponent<CyriTiaGUISprite>();
+        var background = new GameObject("BackGround").AddComponent<CyriTiaGUIBackGround>();
+        sprite.SpriteName = background.SpriteName = "tall";
+
+        Assert.Equal(new[] { 1f, 2f }, new[] { sprite.Position.width, sprite.Position.height });
+        Assert.Equal(new[] { 1f, 2f }, new[] { background.Position.width, background.Position.height });
+
+        CyriTiaGUIManager.GetSpriteManager(0, AtlasManager.Elements[Ball]);
+        CyriTiaGUIManager.Instance.ClearAll();
+        EngineHost.Frame();
+        Assert.True(CyriTiaGUIManager.GetSpriteManager(0, AtlasManager.Elements[Ball]));
     }
 
     private static CharacterInfo Glyph(Font font, char c)

@@ -74,7 +74,7 @@ public class MatchTests : ServerTest
         Assert.Equal(new[] { "3", "2", "1", "GO!" }, messages);
         Assert.Equal(2, Level.GameSpeed);
 
-        EngineHost.Wait(3.2f);
+        EngineHost.Wait(5.2f);
         Assert.Equal(2.1f, Level.GameSpeed, 3);
         var field = Object.FindObjectsOfType<BaseFieldObject>();
         Assert.NotEmpty(field);
@@ -163,16 +163,19 @@ public class MatchTests : ServerTest
         Tap(pause["Resume"]);
         Assert.Equal("Assets/sfx/selected/gomb.mp3", effects.clip.name);
 
+        // Restart and Menu leave unpaused: the next scene is built before its own Start runs.
         Key(KeyCode.Escape);
         EngineHost.Wait(1);
-        Tap(pause["Restart"]);
-        Assert.False(hud);
+        Tap(pause["Restart"], 0);
+        Assert.True(EngineHost.RunUntil(() => !hud));
         Assert.Equal(1, Time.timeScale);
 
         Play();
         Key(KeyCode.Escape);
         EngineHost.Wait(1);
-        Tap(hud.PausePanel["BackGround"]["Menu"]);
+        Tap(hud.PausePanel["BackGround"]["Menu"], 0);
+        Assert.True(EngineHost.RunUntil(() => !hud));
+        Assert.Equal(1, Time.timeScale);
         // The menu scene is registered by the menus' own scene builder.
         Assert.True(EngineHost.SceneName == "Menu2" || EngineHost.Log.Any(l => l.Contains("'Menu2'")));
     }
@@ -289,6 +292,22 @@ public class MatchTests : ServerTest
         Level.gameSpeed = 1.02f;
         Level.DecreaseSpeed();
         Assert.Equal(1, Level.gameSpeed);
+
+        // A timed step during a slowdown steps the base speed, not the slowed one.
+        Level.GameSpeed = 2;
+        Level.SlowSpeed = 5;
+        EngineHost.Wait(3);
+        Assert.Equal(2.1f, Level.gameSpeed, 3);
+    }
+
+    [Fact]
+    public void AKickedBallEasesLeftUntilItPassesMinusFourHundredths()
+    {
+        Transform kicked = null;
+
+        EngineHost.Build(() => kicked = new GameObject("Ball", typeof(BallKick)).transform);
+        EngineHost.Wait(10);
+        Assert.InRange(kicked.position.x, -4, -3.99f);
     }
 
     [Fact]

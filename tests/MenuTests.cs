@@ -193,6 +193,17 @@ public class MenuTests : ServerTest
         Assert.Same(AtlasManager.Elements["Assets/GUI/ingame/sound_off.png"], Shown(menu.MenuPanel["BackGround"]["Sound"]));
         Tap(menu.MenuPanel["BackGround"]["Sound"]);
         Assert.True(UserData.Instance.SoundEnabled);
+
+        // A second visit ranks Germany first in the same rows.
+        SRLeaderBoardManager.AddScore(new SRScore { CountryID = 1, Score = 5, UserID = 1 });
+        RunUntilAnswered();
+        Tap(menu.MenuPanel["BackGround"]["LeaderBoard"], 75);
+        RunUntilAnswered();
+        var germany = board["Scores"].Elements.Values.Single(r => r.name == "Germany");
+        Assert.Equal(new[] { "1", "Germany", "8" }, new[] { "Number", "Name", "Score" }.Select(l => Text(germany[l])));
+        Assert.Equal(Color.red, germany["Name"].GetComponent<CyriTiaGUILabel>().ColorTint);
+        Assert.All(SRLeaderBoardManager.TopPlayerDictionary.Values, players => Assert.Single(players));
+        Key(KeyCode.Escape, 75);
         Key(KeyCode.Escape);
         Assert.True(EngineHost.HasQuit);
     }
@@ -207,7 +218,9 @@ public class MenuTests : ServerTest
         EngineHost.Frames(10);
         var menu = Menu.Instance;
 
+        RunUntilAnswered();
         Assert.Equal(-1, StorageManager.Data<SRUser>().ID);
+        Assert.DoesNotContain(EngineHost.Log, l => l.Contains("Exception"));
         Tap(menu.MenuPanel["BackGround"]["LeaderBoard"], 75);
         var popup = Object.FindObjectsOfType<CyriTiaGUIPanel>().Single(p => p.name == "PopUpWindow");
         Assert.Equal("Connection error.", Text(popup["Background"]["Message"]));
@@ -386,6 +399,7 @@ public class MenuTests : ServerTest
     [Fact]
     public void TheCountryListSnapsToTheNearestCountryRefreshesThePitchAndKeepsItAtQuit()
     {
+        Analytics.Events.Clear();
         Load("CountrySelect");
         var select = Object.FindObjectOfType<CountrySelect>();
         var countries = select.coutryPanel["Countries"];
@@ -393,7 +407,10 @@ public class MenuTests : ServerTest
         var players = new[] { control.p1, control.p2, control.p3, control.p4, control.p5 };
         var selected = UserData.Instance.SelectedTeam;
 
-        EngineHost.Frames(120);
+        // A refresh during the intro plays it, and then the countdown, once.
+        GameControl.Refresh();
+        EngineHost.Wait(6);
+        Assert.Single(Analytics.Events, e => e.StartsWith("Settings/StartSpeed"));
         Assert.Equal(480, countries[selected].transform.position.y, 0);
         players.SelectMany(p => p).ToList().ForEach(p => p.renderer.material.mainTexture = null);
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using RalroRo.Extensions;
 using UnityEngine;
 using Xunit;
 
@@ -42,5 +43,17 @@ public class NetworkTests : ServerTest
         NetworkManager.CANCEL(Template);
         RunUntilAnswered();
         Assert.Equal("failed", results[1]);
+    }
+
+    [Fact]
+    public void TwoPostsToOneUrlThatWaitForTheirAnswersBothGetIt()
+    {
+        var results = new List<bool>();
+        string url = SRLeaderBoardManager.GetAddUserUrl();
+
+        NetworkManager.POST(url, new SRUser().ToJson(), (ok, www) => results.Add(ok), true);
+        NetworkManager.POST(url, new SRUser().ToJson(), (ok, www) => results.Add(ok), true);
+        RunUntilAnswered();
+        Assert.Equal(new[] { true, true }, results);
     }
 }

@@ -177,6 +177,15 @@ public class ScreenTests : EngineTest
 
         Assert.True(offer == null && adFree == null);
         Assert.Equal(new[] { "ResumeGame", "AddLives 1", "ResetContinueGame", "EndGame" }, parent.Got);
+
+        // Declining the continue offer goes on unpaused too.
+        EngineHost.Build(PopUpsScene.Build);
+        UnityEngine.Object.DestroyImmediate(GameObject.Find("Tutorial"));
+        EngineHost.Frame();
+        offer = UnityEngine.Object.FindObjectOfType<Continue>();
+        Assert.Equal(0, Time.timeScale);
+        Tap(offer.cancel);
+        Assert.True(offer == null && Time.timeScale == 1);
     }
 
     [Fact]
@@ -263,8 +272,8 @@ public class ScreenTests : EngineTest
         Assert.Equal(Screen.height - 20, EngineHost.GUIControls.First(c => c.Value == "last line").Key.y);
         Click("last line");
         EngineHost.Frame();
-        Assert.Contains(EngineHost.GUIControls, c => c.Key.height == Screen.height);
-        Click("");
+        Assert.Contains(EngineHost.GUIControls, c => c.Key.height == Screen.height && c.Value.Contains("last line"));
+        Click(DebugHandler.Log);
         EngineHost.Frame();
         Assert.Contains(EngineHost.GUIControls, c => c.Value == "clicked again" && c.Key.height == 20);
 
@@ -289,7 +298,7 @@ public class ScreenTests : EngineTest
         var shot = Directory.GetFiles(Path.Combine(folder, "640x960")).Single();
         Directory.Delete(folder, true);
 
-        Assert.StartsWith("com.RalroRo.football" + DateTime.Now.ToString("yyyy-MMM-dd"), Path.GetFileName(shot));
+        Assert.StartsWith("com.RalroRo.football" + DateTime.Now.ToString("yyyy-MMM-dd-HH-"), Path.GetFileName(shot));
     }
 
     [Fact]

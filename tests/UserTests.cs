@@ -34,6 +34,13 @@ public class UserTests : ServerTest
         Assert.Equal(-1, refused.ID);
         Assert.False(File.Exists(StorageManager.GetFileName(typeof(User))));
         Assert.Empty(GameServer.Received("UserInfo"));
+
+        // Without the server the error callback gets no user.
+        GameServer.Stop();
+        bool failed = false;
+        UserManager.Authenticate(new User(), u => Assert.Fail("authenticated"), u => failed = u == null);
+        RunUntilAnswered();
+        Assert.True(failed);
     }
 
     [Fact]

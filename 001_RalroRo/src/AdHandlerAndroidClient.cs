@@ -232,13 +232,16 @@ public class AdHandlerAndroidClient : IAdHandlerFactory
         else
         {
             // On an Amazon failure in coordinated mode, Amazon is switched off and AdMob runs
-            // alone from then on. A fetch is queued only if AdMob has no ad yet.
+            // alone from then on. A fetch is queued only if AdMob has no ad yet; otherwise its ad
+            // is shown.
             AmazonActive = false;
             NeedAdCoordinator = false;
 
             // Show AdMob
             if (!AdMobReadyToShow)
                 CoroutineHandler.Instance.Invoke("AdmobFetch", 10.0f);
+            else
+                AdMob.ShowBannerView();
 
         }
 

@@ -13,7 +13,7 @@ public class BallKick : MonoBehaviour
 	private IEnumerator Kick()
 	{
 		// Eases x toward -4. The loop ends once x passes -3.99.
-		while (transform.position.x <= -3.99f)
+		while (transform.position.x > -3.99f)
 		{
 			transform.position = transform.position.SetX(Mathf.Lerp(transform.position.x, -4, Time.deltaTime));
 			yield return 0;

@@ -8,7 +8,7 @@ public class Continue : MonoBehaviour
 	
 	void Start ()
 	{
-		// Pauses time-scaled gameplay while the pop-up is open; the OK branch sets it back to 1.
+		// Pauses time-scaled gameplay while the pop-up is open; OK and Cancel set it back to 1.
 		Time.timeScale = 0;
 	}
 	
@@ -27,6 +27,7 @@ public class Continue : MonoBehaviour
 			}
 			if(cancel.HitTest(Input.mousePosition))
 			{
+				Time.timeScale = 1;
 				Destroy(gameObject);
 			}
 		}

@@ -47,11 +47,14 @@ public class CountrySelect : MonoBehaviour
             selectedElement = StorageManager.Data<UserData>().SelectedTeam;                
         }
 
-        // Scrolls the list so the selected entry sits at the top row offset. selectedElement must
-        // be non-null here, or the dictionary lookup throws.
-        coutryPanel["Countries"].transform.position = coutryPanel["Countries"].transform.position.SetY(
-            coutryPanel.Rows - Countries[selectedElement].GetComponent<CyriTiaGUISprite>().WorldPosition().y);
-        selectedElementPosY = (coutryPanel.Rows - Countries[selectedElement].WorldPosition().y);
+        // Scrolls the list so the selected entry sits at the top row offset. With no saved team
+        // the list stays put and snaps to the entry nearest the centre.
+        if (selectedElement != null)
+        {
+            coutryPanel["Countries"].transform.position = coutryPanel["Countries"].transform.position.SetY(
+                coutryPanel.Rows - Countries[selectedElement].GetComponent<CyriTiaGUISprite>().WorldPosition().y);
+            selectedElementPosY = (coutryPanel.Rows - Countries[selectedElement].WorldPosition().y);
+        }
 
         lastPosY = Input.mousePosition.y;
         deltaY = 0;

@@ -45,7 +45,7 @@ public class CyriTiaGUIBackGround : CyriTiaGUIBase
 		// scale (1,1), the box is 2 wide and 1 high.
 		float aspect = AtlasItem.rect.width/AtlasItem.rect.height;
 		float width = aspect > 1f ? aspect*cachedTransform.lossyScale.x : cachedTransform.lossyScale.x;
-		float height = aspect > 1f ? cachedTransform.lossyScale.y : aspect*cachedTransform.lossyScale.y;
+		float height = aspect > 1f ? cachedTransform.lossyScale.y : cachedTransform.lossyScale.y/aspect;
 		// The rect is centred on the transform's position.
 		position = new Rect(cachedTransform.position.x-width/2f,cachedTransform.position.y-height/2f,width,height);
 	}

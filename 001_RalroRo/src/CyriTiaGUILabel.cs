@@ -139,16 +139,16 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
 
     private string CutText(string txt, int width, bool multi)
     {
-        // Width counts characters, not pixels. Three characters are kept back for "...", so width
-        // 10 cuts a 12-character text to 7 characters plus "...". Multi-line text is wrapped
-        // instead of cut.
-        if (width > 0 && txt.Length > width - 3)
+        // Width counts characters, not pixels. Text longer than width is cut, with three characters
+        // kept back for "...", so width 10 cuts a 12-character text to 7 characters plus "...".
+        // Multi-line text is wrapped instead of cut.
+        if (width > 0 && txt.Length > width)
         {
             if (multi)
             {
                 return txt.Wrap(width);
             }
-            return txt.Substring(0, width - 3) + "...";
+            return txt.Substring(0, Math.Max(width - 3, 0)) + "...";
         }
 
         return txt;
@@ -169,11 +169,9 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
             txt = LanguageManager.Get(txt);
         }
         // ")" is requested along with the text because its glyph metrics give the vertical
-        // baseline below. Characters must be in the font texture before GetCharacterInfo can
-        // return them.
-        Font.RequestCharactersInTexture(txt + ")", PixelPerfectFontSize);
-        // Cutting happens after the request, so the "..." dots may still be missing from the
-        // texture. GetCharacterInfo then fails for them and they are skipped.
+        // baseline below, and "." for the "..." that cutting may add. Characters must be in the
+        // font texture before GetCharacterInfo can return them.
+        Font.RequestCharactersInTexture(txt + ").", PixelPerfectFontSize);
         txt = CutText(txt, LineWidth, MultiLine);
         bool hasNewSprite = false;
         List<List<CharacterInfo>> sentences = new List<List<CharacterInfo>>();
@@ -294,7 +292,7 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
                         Sprites[spriteIndex].SetSizeXY(currentChar.vert.width, -currentChar.vert.height);
                         Sprites[spriteIndex].lowerLeftUV = new Vector2(currentChar.uv.x, currentChar.uv.y);
                         Sprites[spriteIndex].uvDimensions = new Vector2(currentChar.uv.width, currentChar.uv.height);
-                        Sprites[spriteIndex].SetColor(ShadowColor);
+                        Sprites[spriteIndex].SetColor(ShadowColor.SetAlpha(ColorTint.a));
 
                         if (Sprites[spriteIndex].hidden)
                         {
@@ -316,7 +314,7 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
                         hasNewSprite = true;
 
                         newSprite.drawLayer = Depth - 1;
-                        Sprites[spriteIndex].SetColor(ShadowColor);
+                        Sprites[spriteIndex].SetColor(ShadowColor.SetAlpha(ColorTint.a));
                     }
                 }
 
@@ -334,9 +332,8 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
             {
                 MaxOffset.x = widths[i];
             }
-            // Height adds up each line's final y. Lines at or below the origin can give zero or
-            // negative height.
-            MaxOffset.y += offset[i].y;
+            // Height adds up one font size per line.
+            MaxOffset.y += PixelPerfectFontSize;
         }
 
         // Leftover sprites from longer earlier text are hidden. They stay in the list for reuse.

@@ -40,6 +40,8 @@ public class CyriTiaGUIManager : RalroRoSingleton<CyriTiaGUIManager>
                 Object.Destroy(manager.gameObject);
             }
         }
+        SpriteManagers.Clear();
+        FontManagers.Clear();
     }
 
     public void ClearManagers()

@@ -93,7 +93,7 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
         // The longer side gets the ratio, so the rect follows the image's proportions. Example: a
         // 200x100 image at scale 1 gives 2 wide and 1 high.
         float width = imageRatio > 1.0f ? imageRatio * cachedTransform.lossyScale.x : cachedTransform.lossyScale.x;
-        float height = imageRatio > 1.0f ? cachedTransform.lossyScale.y : imageRatio * cachedTransform.lossyScale.y;
+        float height = imageRatio > 1.0f ? cachedTransform.lossyScale.y : cachedTransform.lossyScale.y / imageRatio;
 
         position = new Rect(
             cachedTransform.position.x - width / 2.0f,
@@ -419,8 +419,9 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
                 }
                 else
                 {
-                    Sprite.offset = new Vector2((s * (AtlasItem.rect.width / AtlasItem.rect.height) / 2.0f) - (0.5f * (AtlasItem.rect.width / AtlasItem.rect.height)), 0);
-                    Sprite.SetSizeXY(s * (AtlasItem.rect.width / AtlasItem.rect.height), 1.0f);
+                    // A tall image is 1 wide, as Paint sizes it: width s, height by the ratio.
+                    Sprite.offset = new Vector2((s / 2.0f) - 0.5f, 0);
+                    Sprite.SetSizeXY(s, AtlasItem.rect.height / AtlasItem.rect.width);
                     Sprite.uvDimensions = AssignedSpriteManager.PixelSpaceToUVSpace(new Vector2(AtlasItem.rect.width * s, AtlasItem.rect.height));
                 }
                 break;

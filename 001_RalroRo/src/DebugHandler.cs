@@ -59,8 +59,8 @@ public class DebugHandler : MonoBehaviour {
       }
     } else {
       scrollPosition = GUILayout.BeginScrollView(scrollPosition, GUILayout.Width(Screen.width - Screen.width / 10), GUILayout.Height(Screen.height));
-      // This button covers the whole scroll view, so any click closes it again.
-      if (GUI.Button(new Rect(0, 0, Screen.width - Screen.width / 10, Screen.height), string.Empty, "box")) {
+      // This button shows the whole log and covers the scroll view, so any click closes it again.
+      if (GUI.Button(new Rect(0, 0, Screen.width - Screen.width / 10, Screen.height), Log, "box")) {
         DebugLog("clicked again");
         fullPageDisplay = false;
       }

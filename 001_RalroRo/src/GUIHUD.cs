@@ -606,7 +606,9 @@ public class GUIHUD : RalroRoSingleton<GUIHUD>
 
     void BackToMenu(string n)
     {
-        // The game is resumed before the scene change, so the next scene does not start paused.
+        // The game is resumed before the scene change, so the next scene does not start paused;
+        // leaving the pause screen first keeps OnGameResume from pausing it again.
+        CurrentScreen = Screens.Ingame;
         GameManager.Resume();
         InputManager.Remove(RalroRoSingleton<GUIHUD>.Instance.PausePanel);
         AdHandler.Hide();
@@ -615,11 +617,11 @@ public class GUIHUD : RalroRoSingleton<GUIHUD>
 
     void Restart(string n)
     {
+        // CurrentScreen is reset before the resume, so OnGameResume does not pause the game again.
+        CurrentScreen = Screens.Ingame;
         GameManager.Resume();        
         InputManager.Remove(RalroRoSingleton<GUIHUD>.Instance.PausePanel);
-        // The scene load is requested first. CurrentScreen is reset on this instance afterwards.
         GameManager.LoadLevelImmediately("main");
-        CurrentScreen = Screens.Ingame;
 
         AudioManager.Assets_sfx_selected_gomb_mp3.Play();
 

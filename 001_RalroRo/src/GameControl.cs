@@ -147,7 +147,8 @@ public class GameControl : MonoBehaviour
 	    p5[Enemies[rand5]].renderer.material.mainTexture = mez;
 	
 	anim.animation.Play("Looping");
-	// Started by name, so Refresh can run it again. Earlier runs are not stopped.
+	// Started by name, so Refresh can stop an earlier run and start it again.
+	StopCoroutine("Play");
 	StartCoroutine("Play");
     
     }

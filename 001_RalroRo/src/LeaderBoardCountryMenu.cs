@@ -60,8 +60,10 @@ public class LeaderBoardCountryMenu : RalroRoSingleton<LeaderBoardCountryMenu>
 
   public static void Show(Action backAction)
   {
-    // Handlers are static and nothing here unsubscribes them, so each call adds another copy of
-    // every handler.
+    // Handlers are static, so they are removed before they are added and each call keeps one copy.
+    LeaderBoardManager.OnLeaderBoardLoaded -= OnLeaderBoardLoaded;
+    LeaderBoardManager.OnLeaderBoardLoadCancelled -= OnLeaderBoardCancelled;
+    LeaderBoardManager.OnScoreUpdated -= OnScoreUpdated;
     LeaderBoardManager.OnLeaderBoardLoaded += OnLeaderBoardLoaded;
     LeaderBoardManager.OnLeaderBoardLoadCancelled += OnLeaderBoardCancelled;
     LeaderBoardManager.OnScoreUpdated += OnScoreUpdated;
@@ -135,10 +137,10 @@ public class LeaderBoardCountryMenu : RalroRoSingleton<LeaderBoardCountryMenu>
     RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["Scores"].SortDrawingOrder();
 
     deltaY = 0f;
-    // The drag anchors are set to the current pointer so the next Update does not read a stale
-    // position as a jump.
+    // The drag anchors are set to the current pointer and the panel's offset to it, so the next
+    // Update does not read a stale position as a jump.
     lastPosY = Input.mousePosition.y;
-    startPosY = Input.mousePosition.y;
+    startPosY = RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["Scores"].transform.position.y - Input.mousePosition.y;
 
     RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomBottom"]["TotalUsers"].SetText("Total Users: " + CurrentLeaderBoard.TotalCount.ToString());
   }
@@ -215,20 +217,20 @@ public class LeaderBoardCountryMenu : RalroRoSingleton<LeaderBoardCountryMenu>
           deltaY *= 0.95f;
           ScrollPanel();
         }
-
-        // The invite button is only visible while logged in to Facebook, and this is checked every
-        // frame.
-        if (FB.IsLoggedIn == true)
-        {
-          RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"].SetVisible(true, false);
-          RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"]["Invite_Label"].SetVisible(true, false);
-        }
-        else
-        {
-          RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"].SetVisible(false, false);
-          RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"]["Invite_Label"].SetVisible(false, false);
-        }
       }
+    }
+
+    // The invite button is only visible while logged in to Facebook, and this is checked every
+    // frame.
+    if (FB.IsLoggedIn == true)
+    {
+      RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"].SetVisible(true, false);
+      RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"]["Invite_Label"].SetVisible(true, false);
+    }
+    else
+    {
+      RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"].SetVisible(false, false);
+      RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"]["Invite_Label"].SetVisible(false, false);
     }
   }
 

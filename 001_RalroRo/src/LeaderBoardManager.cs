@@ -171,9 +171,12 @@ public static class LeaderBoardManager
     // other code is ignored.
     if (info.Code == 2) // merging tables
     {
-      NetworkManager.POST(string.Format("{0}/crud.php?operation=MergeLeaderBoardEntries", URLHelper.BaseGamesURLWithBundle), info.ToJson(), OnBestScore);
-      // This is raised right after the merge request is sent, before its reply arrives.
-      OnTableChanged();
+      // The table change is raised once the merge's reply has arrived.
+      NetworkManager.POST(string.Format("{0}/crud.php?operation=MergeLeaderBoardEntries", URLHelper.BaseGamesURLWithBundle), info.ToJson(), (success, result) =>
+      {
+        OnBestScore(success, result);
+        OnTableChanged();
+      });
     }
     else if (info.Code == 1)
     {

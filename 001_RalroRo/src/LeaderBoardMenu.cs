@@ -43,8 +43,12 @@ public class LeaderBoardMenu : RalroRoSingleton<LeaderBoardMenu>
 
     public static void Show(System.Action backAction)
     {
-        // Handlers are added on every call and never removed here, so calling Show twice makes
-        // each event fire its handler twice.
+        // Handlers are removed before they are added, so calling Show twice subscribes once.
+        LeaderBoardManager.OnLeaderBoardLoaded -= OnLeaderBoardLoaded;
+        LeaderBoardManager.OnLeaderBoardLoadCancelled -= OnLeaderBoardCancelled;
+        LeaderBoardManager.OnScoreUpdated -= OnScoreUpdated;
+        LeaderBoardManager.OnTableChanged -= OnTableChanged;
+        FacebookManager.OnFacebookLogin -= OnFacebookLogin;
         LeaderBoardManager.OnLeaderBoardLoaded += OnLeaderBoardLoaded;
         LeaderBoardManager.OnLeaderBoardLoadCancelled += OnLeaderBoardCancelled;
         LeaderBoardManager.OnScoreUpdated += OnScoreUpdated;
@@ -115,10 +119,10 @@ public class LeaderBoardMenu : RalroRoSingleton<LeaderBoardMenu>
         RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["Scores"].SortDrawingOrder();
 
         deltaY = 0.0f;
-        // Resets the drag baseline so leftover momentum or an old drag offset does not jump the
-        // freshly loaded list.
+        // Resets the drag baseline and the list-to-finger gap so leftover momentum or an old drag
+        // offset does not jump the freshly loaded list.
         lastPosY = Input.mousePosition.y;
-        startPosY = Input.mousePosition.y;
+        startPosY = RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["Scores"].transform.position.y - Input.mousePosition.y;
         RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["MyScore"]["Name"].SetText(CurrentLeaderBoard.MyName);
         RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["MyScore"]["Rank"].SetText(CurrentLeaderBoard.MyRank);
         RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomBottom"]["TotalUsers"].SetText("Total Users: " + CurrentLeaderBoard.TotalCount.ToString());
@@ -251,23 +255,23 @@ public class LeaderBoardMenu : RalroRoSingleton<LeaderBoardMenu>
             {
                 RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["MyScore"].transform.position = RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["Scores"].transform.position + MyScoreDiff;
             }
+        }
 
-            // Each frame covers Time.deltaTime*5 of the remaining distance, an ease-out that is
-            // independent of frame rate.
-            GlobeTransform.position = Vector3.Lerp(GlobeTransform.position, CurrentGlobalTargetPos, Time.deltaTime * 5.0f);
-            FriendsTransform.position = Vector3.Lerp(FriendsTransform.position, CurrentFriendsTargetPos, Time.deltaTime * 5.0f);
-            if (FB.IsLoggedIn)
-            {
-                RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Friends"]["Friends_Label"].SetText("Friends");
-                RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"].SetVisible(true);
-                RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"]["Invite_Label"].SetVisible(true);
-            }
-            else
-            {
-                RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Friends"]["Friends_Label"].SetText("Connect");
-                RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"].SetVisible(false);
-                RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"]["Invite_Label"].SetVisible(false);
-            }
+        // Each frame covers Time.deltaTime*5 of the remaining distance, an ease-out that is
+        // independent of frame rate.
+        GlobeTransform.position = Vector3.Lerp(GlobeTransform.position, CurrentGlobalTargetPos, Time.deltaTime * 5.0f);
+        FriendsTransform.position = Vector3.Lerp(FriendsTransform.position, CurrentFriendsTargetPos, Time.deltaTime * 5.0f);
+        if (FB.IsLoggedIn)
+        {
+            RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Friends"]["Friends_Label"].SetText("Friends");
+            RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"].SetVisible(true);
+            RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"]["Invite_Label"].SetVisible(true);
+        }
+        else
+        {
+            RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Friends"]["Friends_Label"].SetText("Connect");
+            RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"].SetVisible(false);
+            RalroRoSingleton<LeaderBoardMenu>.Instance.ScoresPanel["Background"]["FrontLayer"]["BottomTop"]["Invite"]["Invite_Label"].SetVisible(false);
         }
     }
 
@@ -297,10 +301,14 @@ public class LeaderBoardMenu : RalroRoSingleton<LeaderBoardMenu>
     static void OnFriendsReceived(FBResult result)
     {
         PopUpWindow.Hide(FriendsLoadingWindow);
-        // The reply is cast without checks, so a response without data or with an unexpected shape
-        // throws here.
-        var dict = (Dictionary<string, object>)Facebook.MiniJSON.Json.Deserialize(result.Text);
+        // A failed request or a reply without data falls back to the global tab, as a cancel does.
+        var dict = Facebook.MiniJSON.Json.Deserialize(result.Text) as Dictionary<string, object>;
         Debug.Log("Users received:\n" + result.Text);
+        if (dict == null || !dict.ContainsKey("data"))
+        {
+            OnFriendsCancelled(false);
+            return;
+        }
 
         var scores = (List<object>)dict["data"];
         FriendsLeaderBoard.Table.Clear();

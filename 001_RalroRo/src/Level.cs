@@ -177,7 +177,7 @@ public class Level : RalroRoSingleton<Level> {
         yield return new WaitForSeconds(1f);
         GUIHUD.FlyMessage("GO!", Color.white, MessageAnimType.Pop);
         initializing = false;
-        GameSpeedUpdateInterval = 3f;
+        GameSpeedUpdateInterval = Balls.balls[UserData.Instance.ActiveBall].gyorsulas;
 
         // Methods are found by name, so renaming them stops these timers. KersRecharge adds 1
         // every 0.2 s, refilling from 0 in 20 s.
@@ -240,14 +240,14 @@ public class Level : RalroRoSingleton<Level> {
 
     void GameSpeed_Increase()
     {
-        // Compares the slowed speed. Steps of 0.1 every interval take a start speed of 1 to 6 in
-        // 50 steps, which is 150 s at the 3 s interval.
-        if (GameSpeed >= 6f)
+        // Steps the base speed, so a slowdown stays temporary. Steps of 0.1 every interval take a
+        // start speed of 1 to 6 in 50 steps, which is 150 s at the 3 s interval.
+        if (gameSpeed >= 6f)
         {
             return;
         }
 
-        GameSpeed += 0.1f;
+        GameSpeed = gameSpeed + 0.1f;
     }
 
     public static void DecreaseSpeed()

@@ -53,10 +53,15 @@ public class Menu : RalroRoSingleton<Menu>
 
     /// <summary>
     /// The server reply is encrypted JSON. It replaces the stored user and is saved at once, so the
-    /// ID persists across launches.
+    /// ID persists across launches. A failed request leaves the user unregistered.
     /// </summary>
     public void AddUserResult(bool success, WWW result)
     {
+        if (!success)
+        {
+            return;
+        }
+
         var user =
             CryptoHelper.Decrypt(result.text)
                         .FromJsonString<SRUser>();

@@ -95,7 +95,8 @@ public static class NetworkManager
             Debug.Log(string.Format("POST: {0}, date: {1},\n content: {2}", url, date, content));
         }
 
-        // When a response is needed, date is empty and the key is the bare URL.
+        // When a response is needed, date is empty and the key is the bare URL, unless a request to
+        // that URL is still pending.
         Requests.Add(url + date, new DisposableWWW(url, Encoding.UTF8.GetBytes(encrypt ? CryptoHelper.Encrypt(content) : content), baseHeader));
     }
 
@@ -133,6 +134,7 @@ public static class NetworkManager
                 Debug.Log(string.Format("GET Failed: {0}, error message: {1}", url, Requests[url].www.error));
             }
 
+            Requests[url].Dispose();
             Requests.Remove(url);
 
             if (error != null)
@@ -158,13 +160,14 @@ public static class NetworkManager
     {
         // On success with no callback the entry is removed here; a success callback must remove it
         // itself through GetResult.
-        if (!Requests[url + date].www.isDone || !string.IsNullOrEmpty(Requests[url + date].www.error))
+        if (Requests[url + date].disposed || !Requests[url + date].www.isDone || !string.IsNullOrEmpty(Requests[url + date].www.error))
         {
             if (LogManager.Enabled(LogManager.LogType.Network))
             {
                 Debug.Log(string.Format("POST Failed: {0}, date: {1},\n error: {2} \n ERROR END", url, date, Requests[url + date].www.error));
             }
 
+            Requests[url + date].Dispose();
             Requests.Remove(url + date);
 
             if (error != null)
@@ -317,7 +320,7 @@ public static class NetworkManager
     {
         string date = string.Empty;
 
-        if (!needresponse)
+        if (!needresponse || Requests.ContainsKey(url))
         {
             // Gives a unique key per post, for example real time "X" and counter 4 give url +
             // "X4".
@@ -349,7 +352,7 @@ public static class NetworkManager
     {
         string date = string.Empty;
 
-        if (!needresponse)
+        if (!needresponse || Requests.ContainsKey(url))
         {
             date = DateHelper.GetRealTime() + counter;
 
@@ -389,7 +392,7 @@ public static class NetworkManager
     {
         string date = string.Empty;
 
-        if (!needresponse)
+        if (!needresponse || Requests.ContainsKey(url))
         {
             date = DateHelper.GetRealTime() + counter;
 
@@ -430,7 +433,7 @@ public static class NetworkManager
     {
         string date = string.Empty;
 
-        if (!needresponse)
+        if (!needresponse || Requests.ContainsKey(url))
         {
             date = DateHelper.GetRealTime() + counter;
 

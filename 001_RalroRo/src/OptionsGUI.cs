@@ -59,7 +59,8 @@ public class OptionsGUI : MonoBehaviour
 
     private void Update()
     {
-        if (Input.GetMouseButtonDown(0))
+        // While the reset prompt is open, it alone takes the taps.
+        if (Input.GetMouseButtonDown(0) && !PopUp.activeSelf)
         {
             // Only the first matching button in this chain reacts to a tap.
             if (reset_btn.HitTest(Input.mousePosition))
@@ -160,10 +161,12 @@ public class OptionsGUI : MonoBehaviour
                 if (Yes_btn.HitTest(Input.mousePosition))
                 {
                     // Deletes all PlayerPrefs, including coins and the how-to-play reward flag,
-                    // then restores every toggle to on.
+                    // then restores every toggle to on, with the sound and the menu music.
                     PlayerPrefs.DeleteAll();
                     StorageManager.Data<Settings>().Music = true;
+                    GameObject.FindGameObjectWithTag("Menumusic").GetComponent<AudioSource>().enabled = true;
                     StorageManager.Data<Settings>().Sound = true;
+                    AudioListener.volume = 1;
                     StorageManager.Data<Settings>().Vibration = true;
                     StorageManager.Data<Settings>().FacebookAuto = true;
                     StorageManager.Data<Settings>().TwitterAuto = true;

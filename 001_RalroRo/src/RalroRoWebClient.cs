@@ -43,10 +43,10 @@ public class RalroRoWebClient
 
     public void UploadStringAsync(string address, string method, string data)
     {
-        // Response is set before IsDone. args.Result throws if the upload failed or was cancelled.
+        // Response is set before IsDone; it stays null if the upload failed or was cancelled.
         webClient.UploadStringCompleted += (sender,args) =>
         {
-            Response = args.Result;
+            Response = args.Error == null && !args.Cancelled ? args.Result : null;
 
             if (webClient != null)
             {

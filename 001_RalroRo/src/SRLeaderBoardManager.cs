@@ -80,7 +80,9 @@ public static class SRLeaderBoardManager
 		
 		// The body is decrypted before JSON parsing.
 		Response = CryptoHelper.Decrypt (result.text).FromJsonString <SRLeaderBoardResponse> ();
-		// Top players are grouped by CountryID, keeping response order within each country.
+		// Top players are grouped by CountryID, keeping response order within each country; each
+		// load replaces the previous grouping.
+		TopPlayerDictionary.Clear ();
 		for(int i = 0; i < Response.TopPlayers.Count; i++)
 		{
 			int ind = Response.TopPlayers[i].CountryID;

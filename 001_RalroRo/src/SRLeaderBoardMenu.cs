@@ -46,6 +46,9 @@ public class SRLeaderBoardMenu : RalroRoSingleton<SRLeaderBoardMenu>
 	/// </summary>
 	public static void Show (Action backAction)
 	{
+		// Removed before they are added, so opening the menu again never subscribes twice.
+		SRLeaderBoardManager.OnLeaderBoardLoaded -= OnLeaderBoardLoaded;
+		SRLeaderBoardManager.OnLeaderBoardLoadCancelled -= OnLeaderBoardCancelled;
 		SRLeaderBoardManager.OnLeaderBoardLoaded += OnLeaderBoardLoaded;
 		SRLeaderBoardManager.OnLeaderBoardLoadCancelled += OnLeaderBoardCancelled;
 		
@@ -87,6 +90,7 @@ public class SRLeaderBoardMenu : RalroRoSingleton<SRLeaderBoardMenu>
 			if(Countries.Count > ind1)
 			{
 				g = Countries [ind1];
+				g.name = Teams.At (c.CountryID).Name;
 			}
 			else
 			{
@@ -131,10 +135,11 @@ public class SRLeaderBoardMenu : RalroRoSingleton<SRLeaderBoardMenu>
 		}
 		RalroRoSingleton<CyriTiaGUIManager>.Instance.SortDrawingOrder ();
 		
-		// Scroll state starts from the current pointer so the first drag frame does not jump.
+		// Scroll state starts from the current pointer and the container's offset to it, so the
+		// first drag frame does not jump.
 		deltaY = 0f;
 		lastPosY = Input.mousePosition.y;
-		startPosY = Input.mousePosition.y;
+		startPosY = Instance.ScoresPanel ["Background"]["Scores"].transform.position.y - Input.mousePosition.y;
 	}
 	
 	/// <summary>

@@ -18,6 +18,6 @@ public class ScreenCaptureManager : RalroRoSingleton<ScreenCaptureManager>
 
         System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.Combine(localPath, "ScreenShots"), screenShotName));
 
-        Application.CaptureScreenshot(System.IO.Path.Combine(System.IO.Path.Combine("ScreenShots", screenShotName), ComponentSettings.Instance.Target.SharedBundleIdentifier + DateTime.Now.ToString("yyyy-MMM-dd-hh:mm:ss") + ".png"),2);
+        Application.CaptureScreenshot(System.IO.Path.Combine(System.IO.Path.Combine("ScreenShots", screenShotName), ComponentSettings.Instance.Target.SharedBundleIdentifier + DateTime.Now.ToString("yyyy-MMM-dd-HH-mm-ss") + ".png"),2);
     }
 }

@@ -116,10 +116,11 @@ public static class SessionManager
         {
             if (!History.Sessions[i].Synced)
             {
-                NetworkManager.POST(GetSessionUrl(), History.Sessions[i].ToJson<Session>(), false);
+                Session session = History.Sessions[i];
 
-                // Marked synced as soon as the POST is started; the outcome is not checked.
-                History.Sessions[i].Synced = true;
+                // Marked synced once the server has taken it; a failed POST is sent again at the
+                // next sync.
+                NetworkManager.POST(GetSessionUrl(), session.ToJson<Session>(), () => { session.Synced = true; Save(); }, () => { });
             }
         }
 
@@ -127,20 +128,22 @@ public static class SessionManager
         {
             if (!History.SessionInfos[i].Synced)
             {
-                NetworkManager.POST(GetSessionInfoUrl(), History.SessionInfos[i].ToJson<SessionInfo>(), false);
+                SessionInfo info = History.SessionInfos[i];
 
-                History.SessionInfos[i].Synced = true;
+                NetworkManager.POST(GetSessionInfoUrl(), info.ToJson<SessionInfo>(), () => { info.Synced = true; Save(); }, () => { });
             }
         }
 
         if (History.UserInfo != null && !History.UserInfo.Synced)
         {
-            NetworkManager.POST(GetSessionUserInfoUrl(), History.UserInfo.ToJson<SessionUserInfo>(), false);
+            NetworkManager.POST(GetSessionUserInfoUrl(), History.UserInfo.ToJson<SessionUserInfo>(), () =>
+            {
+                History.UserInfo.Synced = true;
 
-            History.UserInfo.Synced = true;
-
-            // Stops StartSession from creating new user info on later runs.
-            History.SessionUserInfoSent = true;
+                // Stops StartSession from creating new user info on later runs.
+                History.SessionUserInfoSent = true;
+                Save();
+            }, () => { });
         }
 
         Save();

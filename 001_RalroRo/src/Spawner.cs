@@ -345,10 +345,14 @@ public class Spawner : MonoBehaviour
         {
             return;
         }
-        // Objects flagged alwaysCenter are skipped unless the centre lane is free.
+        // Objects flagged alwaysCenter spawn in the centre lane, and are skipped unless it is free.
         if (gObject.alwaysCenter && !IsLineAvailable(instance.s2))
         {
             return;
+        }
+        if (gObject.alwaysCenter)
+        {
+            line = instance.s2;
         }
         var spawnedObject = EnemyPool.GetObject(gObject);
         spawnedObject.transform.position = line.postition.AddX(distanceDifference).AddY(spawnedObject.spawnBonusHeight);

@@ -148,12 +148,12 @@ public static class StorageManager
             // Ordinal comparison orders stamps by time only while both have the same fixed-width
             // digit layout; restore runs only when the server copy is newer.
             if( string.CompareOrdinal( ( ( SyncableObject ) data[ ztype ] ).TimeStamp, entry.TimeStamp ) < 0 )
-                NetworkManager.GET( GetRestoreUrl( LoginManager.UserId, ztype.Name ), OnRestoreResult, ztype.Name );
+                NetworkManager.GET( GetRestoreUrl( LoginManager.UserId, ztype.Name ), OnRestoreResult, ztype.FullName );
         }
     }
 
     /// <summary>
-    /// holder[0] is the type name passed by OnBackupVersionsResult.
+    /// holder[0] is the full type name passed by OnBackupVersionsResult.
     /// </summary>
     public static void OnRestoreResult( bool success, WWW result, object[] holder )
     {

@@ -32,11 +32,14 @@ public static class UserManager
 
     /// <summary>
     /// holder must hold the success callback and then the error callback, in that order, as passed
-    /// by Authenticate.
+    /// by Authenticate. A failed request calls the error callback with no user.
     /// </summary>
     public static void OnAuthenticateResult( bool success, WWW result, params object[] holder )
     {
-        if( !success ) return;
+        if( !success ) {
+            if( holder[ 1 ] != null ) ( ( OnLoginResult ) holder[ 1 ] )( null );
+            return;
+        }
 
         var callbackOk = ( OnLoginResult ) holder[ 0 ];
         var callbackError = ( OnLoginResult ) holder[ 1 ];
@@ -53,14 +56,14 @@ public static class UserManager
             // The server's user is stored first so the UserInfo built on the next line reads its
             // new ID and UserId.
             StorageManager.Set( local );
-            // InfoSent is set to true before the POST, which ignores its result.
-            StorageManager.Set( new UserInfo { InfoSent = true } );
+            // InfoSent is set by OnUserInfoResult once the POST succeeds.
+            StorageManager.Set( new UserInfo() );
 
             NetworkManager.POST
             (
                 string.Format( "{0}/crud.php?operation=UserInfo", URLHelper.BaseGamesURLWithBundle ),
                 StorageManager.Data<UserInfo>().ToJson(),
-                false
+                OnUserInfoResult
             );
 
             // Facebook

@@ -16,6 +16,8 @@ namespace UnityEngine
 
         internal bool done;
 
+        internal string methodName;
+
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;

@@ -28,8 +28,19 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName)
         {
             MethodInfo method = Messages.Find(GetType(), methodName, 0);
+            Coroutine c = StartCoroutine((IEnumerator)method.Invoke(this, null));
 
-            return StartCoroutine((IEnumerator)method.Invoke(this, null));
+            c.methodName = methodName;
+
+            return c;
+        }
+
+        /// <summary>
+        /// Stops the routines this object started by that method name.
+        /// </summary>
+        public void StopCoroutine(string methodName)
+        {
+            PlayerLoop.StopCoroutines(this, methodName);
         }
 
         public void StopAllCoroutines()

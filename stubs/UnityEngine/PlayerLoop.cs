@@ -159,14 +159,16 @@ namespace UnityEngine
             Messages.Send(mb, b.enabledValue ? "OnEnable" : "OnDisable");
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb)
+        internal static void StopCoroutines(MonoBehaviour mb, string methodName = null)
         {
-            foreach (Coroutine c in coroutines.Where(c => ReferenceEquals(c.owner, mb)))
+            Predicate<Coroutine> stops = c => ReferenceEquals(c.owner, mb) && (methodName == null || c.methodName == methodName);
+
+            foreach (Coroutine c in coroutines.Where(c => stops(c)))
             {
                 c.done = true;
             }
 
-            coroutines.RemoveAll(c => ReferenceEquals(c.owner, mb));
+            coroutines.RemoveAll(stops);
         }
 
         internal static void QueueDestroy(Object obj, float time)

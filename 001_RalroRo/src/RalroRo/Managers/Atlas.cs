@@ -71,6 +71,7 @@ namespace RalroRo.Managers
                 if ( AtlasCoordinates == null )
                 {
                     Debug.Log( "Missing coordinates!" );
+                    elements = new Dictionary<string, AtlasItem>( );
                     return;
                 }
 

@@ -95,33 +95,33 @@ public class LeaderBoardCountryMenu : RalroRoSingleton<LeaderBoardCountryMenu>
         // Only ranks 1 to 25 are shown. Further table entries are skipped.
         if (ElemCount > 25) break;
 
-        CyriTiaGUIBase g;
+        CyriTiaGUIBase row;
         if (Countries.Count > p)
         {
-          g = Countries[p];
+          row = Countries[p];
         }
         else
         {
-          g = RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["Scores"].AddChild
+          row = RalroRoSingleton<LeaderBoardCountryMenu>.Instance.ScoresPanel["Background"]["Scores"].AddChild
           (
             prefab,
             StartPosition,
             entry.Name
           );
-          Countries.Add(g);
+          Countries.Add(row);
         }
 
-        g["Name"].SetText(entry.Name);
-        g["Number"].SetText(ElemCount.ToString());
-        g["Score"].SetText(entry.Score.ToString());
+        row["Name"].SetText(entry.Name);
+        row["Number"].SetText(ElemCount.ToString());
+        row["Score"].SetText(entry.Score.ToString());
 
         // Odd ranks get a faint tint, giving alternating row shading.
         if (ElemCount % 2 == 1)
         {
-          g.SetColor(g.ColorTint.SetAlpha(0.1f));
+          row.SetColor(row.ColorTint.SetAlpha(0.1f));
         }
 
-        g.SetVisible(true, true);
+        row.SetVisible(true, true);
 
         StartPosition -= Step;
         ElemCount++;

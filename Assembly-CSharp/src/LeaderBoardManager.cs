@@ -58,11 +58,11 @@ public static class LeaderBoardManager
     NetworkManager.GET(CurrentRequestURL, OnCountryLeaderBoardResult, leaderboard);
   }
 
-  static void OnPopUpClick(bool l)
+  static void OnPopUpClick(bool ok)
   {
     // The cancelled event is raised only when the popup reports false, but the network cancel runs
     // in both cases.
-    if (l == false)
+    if (ok == false)
     {
       OnLeaderBoardLoadCancelled();
     }
@@ -79,7 +79,7 @@ public static class LeaderBoardManager
       return;
     }
 
-    var o = (LeaderBoard)holder[0];
+    var leaderboard = (LeaderBoard)holder[0];
 
     if (LogManager.Enabled())
     {
@@ -90,13 +90,13 @@ public static class LeaderBoardManager
     // parsed as plain text.
     var data = JSONExtension.FromJsonString<LeaderBoard>(result.text.Decrypt());
 
-    o.Table = data.Table;
-    o.MyRank = data.MyRank;
-    o.MyName = data.MyName;
-    o.TotalCount = data.TotalCount;
+    leaderboard.Table = data.Table;
+    leaderboard.MyRank = data.MyRank;
+    leaderboard.MyName = data.MyName;
+    leaderboard.TotalCount = data.TotalCount;
     // IsLoaded is set only after every field has been copied, so readers never see a half-filled
     // board.
-    o.IsLoaded = true;
+    leaderboard.IsLoaded = true;
 
     if (OnLeaderBoardLoaded != null)
     {
@@ -114,18 +114,16 @@ public static class LeaderBoardManager
       return;
     }
 
-    var o = (LeaderBoard)holder[0];
+    var leaderboard = (LeaderBoard)holder[0];
 
     if (LogManager.Enabled())
     {
       Debug.Log(result.text);
     }
 
-    var data = JSONExtension.FromJsonString<List<LeaderBoardEntry>>(result.text);
-
-    o.Table = data;
+    leaderboard.Table = JSONExtension.FromJsonString<List<LeaderBoardEntry>>(result.text);
     // Only Table and IsLoaded change. MyRank, MyName and TotalCount keep their earlier values.
-    o.IsLoaded = true;
+    leaderboard.IsLoaded = true;
     if (OnLeaderBoardLoaded != null)
     {
       OnLeaderBoardLoaded();
@@ -169,7 +167,7 @@ public static class LeaderBoardManager
 
     // Code 2 asks the server to merge two accounts' entries. Code 1 refetches the best score. Any
     // other code is ignored.
-    if (info.Code == 2) // merging tables
+    if (info.Code == UpdateInfo.CODE_MULTIPLE) // merging tables
     {
       // The table change is raised once the merge's reply has arrived.
       NetworkManager.POST(string.Format("{0}/crud.php?operation=MergeLeaderBoardEntries", URLHelper.BaseGamesURLWithBundle), info.ToJson(), (success, result) =>
@@ -178,7 +176,7 @@ public static class LeaderBoardManager
         OnTableChanged();
       });
     }
-    else if (info.Code == 1)
+    else if (info.Code == UpdateInfo.CODE_SUCCESS)
     {
       GetBestScore(StorageManager.Data<User>());
     }

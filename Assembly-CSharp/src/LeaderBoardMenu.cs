@@ -288,9 +288,9 @@ public class LeaderBoardMenu : RalroRoSingleton<LeaderBoardMenu>
     /// The popup reports false when the wait is cancelled, and the screen falls back to the global
     /// tab.
     /// </summary>
-    static void OnFriendsCancelled(bool l)
+    static void OnFriendsCancelled(bool ok)
     {
-        if (!l) SwitchTab(Tabs.Total);
+        if (!ok) SwitchTab(Tabs.Total);
     }
 
     static void OnFacebookLogin()

@@ -9,12 +9,12 @@ public class LeaderBoardMenuElement : MonoBehaviour
     public ExtendedGUIText Title;
 
     /// <summary>
-    /// count is the 1-based rank shown as "N.". Awake is re-run so the elements pick up the new
+    /// rank is the 1-based rank shown as "N.". Awake is re-run so the elements pick up the new
     /// text.
     /// </summary>
-    public void SetElement(int count, Teams.Team team, string score)
+    public void SetElement(int rank, Teams.Team team, string score)
     {
-        Title.guiText.text = count + ".";
+        Title.guiText.text = rank + ".";
         Country.guiText.text = team.Name;
         Score.guiText.text = score;
         Title.Awake();

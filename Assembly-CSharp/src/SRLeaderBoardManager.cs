@@ -54,9 +54,9 @@ public static class SRLeaderBoardManager
 	/// Any popup click aborts the request; the cancelled event fires only when the popup reports
 	/// false.
 	/// </summary>
-	static void OnPopUpClick (bool l)
+	static void OnPopUpClick (bool ok)
 	{
-		if(!l)
+		if(!ok)
 		{
 			OnLeaderBoardLoadCancelled ();
 		}
@@ -85,12 +85,12 @@ public static class SRLeaderBoardManager
 		TopPlayerDictionary.Clear ();
 		for(int i = 0; i < Response.TopPlayers.Count; i++)
 		{
-			int ind = Response.TopPlayers[i].CountryID;
-			if(!TopPlayerDictionary.ContainsKey (ind))
+			int countryID = Response.TopPlayers[i].CountryID;
+			if(!TopPlayerDictionary.ContainsKey (countryID))
 			{
-				TopPlayerDictionary.Add (ind, new List<SRTopPlayerReport>());
+				TopPlayerDictionary.Add (countryID, new List<SRTopPlayerReport>());
 			}
-			TopPlayerDictionary [ind].Add (Response.TopPlayers [i]);
+			TopPlayerDictionary [countryID].Add (Response.TopPlayers [i]);
 		}
 		
 		OnLeaderBoardLoaded ();

@@ -73,7 +73,7 @@ public class SRLeaderBoardMenu : RalroRoSingleton<SRLeaderBoardMenu>
 		Instance.ScoresPanel ["Background"]["Scores"].transform.position =
 			StartPosition.Mul (new Vector3 (Instance.ScoresPanel.Columns, Instance.ScoresPanel.Rows, 1));
 		
-		int ind1 = 0;
+		int rowIndex = 0;
 		ElemCount = 1;
 		GameObject Elem = (GameObject)Resources.Load ("Leaderboard/LeaderBoardElement");
 		
@@ -86,26 +86,26 @@ public class SRLeaderBoardMenu : RalroRoSingleton<SRLeaderBoardMenu>
 				continue;
 			}
 			
-			CyriTiaGUIBase g;
-			if(Countries.Count > ind1)
+			CyriTiaGUIBase row;
+			if(Countries.Count > rowIndex)
 			{
-				g = Countries [ind1];
-				g.name = Teams.At (c.CountryID).Name;
+				row = Countries [rowIndex];
+				row.name = Teams.At (c.CountryID).Name;
 			}
 			else
 			{
 				// The element is named after the team; ChangeSelection later finds rows by that
 				// name.
-				g = Instance.ScoresPanel ["Background"]["Scores"]
+				row = Instance.ScoresPanel ["Background"]["Scores"]
 					.AddChild (Elem, StartPosition, Teams.At (c.CountryID).Name);
-				Countries.Add (g);
+				Countries.Add (row);
 			}
-			g.Transform (true);
-			g["Name"]
+			row.Transform (true);
+			row["Name"]
 				.SetText (LanguageManager.Get (Teams.Instance.TeamsList[c.CountryID].Name));
-			g["Number"]
+			row["Number"]
 				.SetText (ElemCount.ToString ());
-			g["Score"]
+			row["Score"]
 				.SetText (c.Score.ToString ());
 			
 			// Preselects the player's own team when its row is built.
@@ -117,21 +117,21 @@ public class SRLeaderBoardMenu : RalroRoSingleton<SRLeaderBoardMenu>
 			// Odd row numbers get a faint grey stripe.
 			if(ElemCount % 2 == 1)
 			{
-				g.SetColor (Color.grey.SetAlpha (0.1f));
+				row.SetColor (Color.grey.SetAlpha (0.1f));
 			}
 			
-			g.SetVisible (true, true);
+			row.SetVisible (true, true);
 			
 			// Each next row is placed one Step lower.
 			StartPosition -= Step;
 			
 			ElemCount++;
-			ind1++;
+			rowIndex++;
 		}
 		// Hides reused rows left over from a longer earlier response.
-		for(int ind2 = SRLeaderBoardManager.Response.CountryScores.Count; ind2 < Countries.Count; ind2++)
+		for(int i = SRLeaderBoardManager.Response.CountryScores.Count; i < Countries.Count; i++)
 		{
-			Countries [ind2].SetVisible (false, false);
+			Countries [i].SetVisible (false, false);
 		}
 		RalroRoSingleton<CyriTiaGUIManager>.Instance.SortDrawingOrder ();
 		
@@ -147,17 +147,17 @@ public class SRLeaderBoardMenu : RalroRoSingleton<SRLeaderBoardMenu>
 	/// </summary>
 	void ChangeSelection (string id)
 	{
-		var s = Countries.FindIndex (p => p.name == id);
+		var index = Countries.FindIndex (p => p.name == id);
 		
 		Countries [selectedCountry]["Name"].SetColor (Color.white);
 		Countries [selectedCountry]["Number"].SetColor (Color.white);
 		Countries [selectedCountry]["Score"].SetColor (Color.white);
 		
-		Countries [s]["Name"].SetColor (Color.red);
-		Countries [s]["Number"].SetColor (Color.red);
-		Countries [s]["Score"].SetColor (Color.red);
+		Countries [index]["Name"].SetColor (Color.red);
+		Countries [index]["Number"].SetColor (Color.red);
+		Countries [index]["Score"].SetColor (Color.red);
 		
-		selectedCountry = s;
+		selectedCountry = index;
 	}
 	
 	static void OnLeaderBoardCancelled ()
@@ -290,7 +290,7 @@ public class SRLeaderBoardMenu : RalroRoSingleton<SRLeaderBoardMenu>
 			t.position = t.position.SetY (pos);
 			
 			if(t.position.y < RalroRoSingleton<SRLeaderBoardMenu>.Instance.ScoresPanel.Panel.Rows * 0.8f || 
-				(float)ElemCount < 0.7f / Step.y)
+				ElemCount < 0.7f / Step.y)
 			{
 				t.position = t.position.SetY (
 					Mathf.Lerp (t.position.y, RalroRoSingleton<SRLeaderBoardMenu>.Instance.ScoresPanel.Panel.Rows * 0.8f, 0.5f));
@@ -320,7 +320,7 @@ public class SRLeaderBoardMenu : RalroRoSingleton<SRLeaderBoardMenu>
 			t.position = t.position.AddY (deltaY);
 			
 			if(t.position.y < RalroRoSingleton<SRLeaderBoardMenu>.Instance.ScoresPanel.Panel.Rows * 0.8f || 
-				(float)ElemCount < 0.7f / Step.y)
+				ElemCount < 0.7f / Step.y)
 			{
 				// At the top bound, downward velocity is limited to a quarter of Rows per frame.
 				deltaY = Mathf.Max (deltaY, -RalroRoSingleton<SRLeaderBoardMenu>.Instance.ScoresPanel.Panel.Rows / 4f);

@@ -71,9 +71,7 @@ public static class NetworkManager
 
     public static bool IsInternetAvailable()
     {
-        bool isAvailable = Application.internetReachability != NetworkReachability.NotReachable;
-
-        return isAvailable;
+        return Application.internetReachability != NetworkReachability.NotReachable;
     }
 
     private static void InitializeGETRequest(string url)

@@ -57,9 +57,9 @@ public static class StorageManager
     /// </summary>
     private static T Load<T>( Type key ) where T : new()
     {
-        var val = LoadFromDisk( key );
+        var json = LoadFromDisk( key );
 
-        return !string.IsNullOrEmpty( val ) ? val.FromJsonString<T>() : default(T) != null ? default(T) : new T();
+        return !string.IsNullOrEmpty( json ) ? json.FromJsonString<T>() : default(T) != null ? default(T) : new T();
     }
 
     public static void SaveAll() { foreach( var v in data.Keys ) { Save( v ); } }
@@ -71,11 +71,11 @@ public static class StorageManager
     /// </summary>
     public static void Save( Type t )
     {
-        var obj = data[ t ] as SyncableObject;
+        var syncable = data[ t ] as SyncableObject;
 
         // Only SyncableObject types get their stamp refreshed, and it is refreshed on every local
         // save; the restore check compares this stamp.
-        if( obj != null ) obj.TimeStamp = DateHelper.GetTimeStamp();
+        if( syncable != null ) syncable.TimeStamp = DateHelper.GetTimeStamp();
 
         SaveToDisk( SerializeObject( t ), t );
     }
@@ -84,7 +84,7 @@ public static class StorageManager
 
     public static T DeserializeObject<T>( string json ) { return json.FromJsonString<T>(); }
 
-    private static void SaveToDisk( string data, Type t ) { FileHelper.WriteAllTextEncrypted( GetFileName( t ), data ); }
+    private static void SaveToDisk( string json, Type t ) { FileHelper.WriteAllTextEncrypted( GetFileName( t ), json ); }
 
     private static string LoadFromDisk( Type t )
     {
@@ -127,28 +127,26 @@ public static class StorageManager
         var list = CryptoHelper.Decrypt( result.text ).FromJsonString<List<SyncableObject>>();
 
         foreach( var entry in list ) {
-            var ztype = Type.GetType( entry.UserId );
+            var type = Type.GetType( entry.UserId );
 
-            if( ztype == null ) continue;
+            if( type == null ) continue;
 
             // Data<T> is called through reflection so the local copy is loaded before the stamps
             // are compared.
-            var g = typeof( StorageManager ).GetMethod( "Data" ).MakeGenericMethod( ztype );
-
-            g.Invoke( null, null );
+            typeof( StorageManager ).GetMethod( "Data" ).MakeGenericMethod( type ).Invoke( null, null );
 
             Debug.Log( string.Format
             (
                 "Version old: {0}, new: {1}, updatereq: {2}",
-                ( ( SyncableObject ) data[ ztype ] ).TimeStamp,
+                ( ( SyncableObject ) data[ type ] ).TimeStamp,
                 entry.TimeStamp,
-                string.CompareOrdinal( ( ( SyncableObject ) data[ ztype ] ).TimeStamp, entry.TimeStamp ) < 0
+                string.CompareOrdinal( ( ( SyncableObject ) data[ type ] ).TimeStamp, entry.TimeStamp ) < 0
             ) );
 
             // Ordinal comparison orders stamps by time only while both have the same fixed-width
             // digit layout; restore runs only when the server copy is newer.
-            if( string.CompareOrdinal( ( ( SyncableObject ) data[ ztype ] ).TimeStamp, entry.TimeStamp ) < 0 )
-                NetworkManager.GET( GetRestoreUrl( LoginManager.UserId, ztype.Name ), OnRestoreResult, ztype.FullName );
+            if( string.CompareOrdinal( ( ( SyncableObject ) data[ type ] ).TimeStamp, entry.TimeStamp ) < 0 )
+                NetworkManager.GET( GetRestoreUrl( LoginManager.UserId, type.Name ), OnRestoreResult, type.FullName );
         }
     }
 
@@ -159,12 +157,11 @@ public static class StorageManager
     {
         if( !success ) return;
 
-        var zfileName = holder[ 0 ].ToString();
-        var ztype = Type.GetType( zfileName );
+        var type = Type.GetType( holder[ 0 ].ToString() );
 
         // The restored object replaces only the cache; it reaches disk on the next Save of that
         // type.
-        data[ ztype ] = JSONExtension.FromJsonStringReflection( ztype, CryptoHelper.Decrypt( result.text ) );
+        data[ type ] = JSONExtension.FromJsonStringReflection( type, CryptoHelper.Decrypt( result.text ) );
     }
 
     #endregion

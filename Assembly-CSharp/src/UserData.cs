@@ -146,9 +146,9 @@ public class UserData : SyncableObject
         MaxLives += 1;
     }
 
-    public static void AddCoins(int i)
+    public static void AddCoins(int amount)
     {
-        Instance.Coins += i;
+        Instance.Coins += amount;
     }
 
     public static void SetAdFree()

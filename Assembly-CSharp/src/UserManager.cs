@@ -43,19 +43,19 @@ public static class UserManager
 
         var callbackOk = ( OnLoginResult ) holder[ 0 ];
         var callbackError = ( OnLoginResult ) holder[ 1 ];
-        var local = CryptoHelper.Decrypt( result.text ).FromJsonString<User>();
+        var user = CryptoHelper.Decrypt( result.text ).FromJsonString<User>();
 
         // An ID of -1 in the reply marks a failed sign-in; nothing is stored in that case.
-        if( local.ID == -1 ) {
+        if( user.ID == -1 ) {
             if( LogManager.Enabled() ) Debug.LogError( "Not Authenticated" );
-            if( callbackError != null ) callbackError( local );
+            if( callbackError != null ) callbackError( user );
         }
         else {
             if( LogManager.Enabled() ) Debug.Log( "Authenticated" );
 
             // The server's user is stored first so the UserInfo built on the next line reads its
             // new ID and UserId.
-            StorageManager.Set( local );
+            StorageManager.Set( user );
             // InfoSent is set by OnUserInfoResult once the POST succeeds.
             StorageManager.Set( new UserInfo() );
 
@@ -69,9 +69,9 @@ public static class UserManager
             // Facebook
             FacebookManager.Init();
 
-            OnAuthenticateComplete( local );
+            OnAuthenticateComplete( user );
 
-            if( callbackOk != null ) callbackOk( local );
+            if( callbackOk != null ) callbackOk( user );
         }
     }
 
@@ -115,13 +115,13 @@ public static class UserManager
 
         // The reply's ServerID becomes the local user ID, which can switch this device to an
         // existing account.
-        var local = CryptoHelper.Decrypt( result.text ).FromJsonString<UpdateInfo>();
+        var info = CryptoHelper.Decrypt( result.text ).FromJsonString<UpdateInfo>();
 
-        StorageManager.Data<User>().ID = local.ServerID;
+        StorageManager.Data<User>().ID = info.ServerID;
         StorageManager.Save<User>();
 
         if( LogManager.Enabled() ) Debug.Log( "OnUpdateFacebook" );
 
-        OnUpdateFacebook( local );
+        OnUpdateFacebook( info );
     }
 }

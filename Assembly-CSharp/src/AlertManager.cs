@@ -1,6 +1,6 @@
 public static class AlertManager
 {
-    public delegate void CallBackHandler ( bool l );
+    public delegate void CallBackHandler ( bool ok );
 
     static CallBackHandler Callback;
 
@@ -33,9 +33,9 @@ public static class AlertManager
     /// <summary>
     /// Throws if no callback was stored. It resumes even when no pause was made.
     /// </summary>
-    public static void OnClick ( bool l )
+    public static void OnClick ( bool ok )
     {
-        Callback( l );
+        Callback( ok );
         GameManager.Resume( );
     }
 }

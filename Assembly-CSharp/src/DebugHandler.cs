@@ -92,7 +92,7 @@ public class DebugHandler : MonoBehaviour {
     yield break;
   }
 
-  private void OnPopUpCallBack(bool l) {
-    Debug.Log("clicked: " + l);
+  private void OnPopUpCallBack(bool ok) {
+    Debug.Log("clicked: " + ok);
   }
 }

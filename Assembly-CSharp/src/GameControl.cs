@@ -75,9 +75,9 @@ public class GameControl : MonoBehaviour
         Refresh();
     }
 
-    private void OnPopUpCallBack(bool l)
+    private void OnPopUpCallBack(bool ok)
     {
-        Debug.Log("clicked: " + l);
+        Debug.Log("clicked: " + ok);
     }
 
     void Update()
@@ -226,11 +226,11 @@ public class GameControl : MonoBehaviour
     public static void EnableSpeedTram(float value)
     {
 	// Speed 15 gives zero alpha, and each extra 100 adds 1. For example, 65 gives 0.5.
-	float temp = (value-15f)/100;
+	float alpha = (value-15f)/100;
 	instance.SpeedTram1.gameObject.SetActive(true);
         instance.SpeedTram2.gameObject.SetActive(true);
-        instance.SpeedTram1.material.color = Color.white.SetAlpha(temp);
-        instance.SpeedTram2.material.color = Color.white.SetAlpha(temp);
+        instance.SpeedTram1.material.color = Color.white.SetAlpha(alpha);
+        instance.SpeedTram2.material.color = Color.white.SetAlpha(alpha);
     }
 
     /// <summary>

@@ -116,8 +116,7 @@ public class BallMovement : MonoBehaviour
 		lines[1] = 0F;
 		lines[2] = 1.40F;
 		invulnerable = false;
-		int Char = UnityEngine.Random.Range(0, 1);
-		switch (Char)
+		switch (UnityEngine.Random.Range(0, 1))
 		{
 			case 0:
 				break;

@@ -27,14 +27,13 @@ public class CountrySelect : MonoBehaviour
 
     private void Start()
     {
-        var countries = Teams.Instance.TeamsDictionary.Keys;
-        foreach (string country in countries)
+        foreach (string country in Teams.Instance.TeamsDictionary.Keys)
         {
-            var temp = coutryPanel["Countries"].AddChild(
+            var element = coutryPanel["Countries"].AddChild(
                 (GameObject)Resources.Load("GUIPrefabs/Schemes/CountrySelectElement"), StartPosition, Teams.Get(country).Name);
-            Countries.Add(country, temp);
-            temp.gameObject.GetComponent<CountrySelectElement>().Set(Teams.Get(country));
-            temp.SetTexture(Teams.Get(country).Flag);
+            Countries.Add(country, element);
+            element.gameObject.GetComponent<CountrySelectElement>().Set(Teams.Get(country));
+            element.SetTexture(Teams.Get(country).Flag);
 
             StartPosition -= Step;
         }
@@ -100,11 +99,11 @@ public class CountrySelect : MonoBehaviour
         
         coutryPanel["Countries"].transform.position = coutryPanel["Countries"].transform.position.AddY(deltaY);
 
-        var firstElementY = Countries.Values.First().transform.position;
-        var lastElementY = Countries.Values.Last().transform.position;
+        var firstElementPosition = Countries.Values.First().transform.position;
+        var lastElementPosition = Countries.Values.Last().transform.position;
 
         // Moving past either end reverses the motion at 5% strength, giving a small bounce.
-        if ((firstElementY.y < (coutryPanel.Rows / 2) && deltaY < 0) || (lastElementY.y > (coutryPanel.Rows / 2) && deltaY > 0))
+        if ((firstElementPosition.y < (coutryPanel.Rows / 2) && deltaY < 0) || (lastElementPosition.y > (coutryPanel.Rows / 2) && deltaY > 0))
         {
             deltaY *= -0.05f;
         }

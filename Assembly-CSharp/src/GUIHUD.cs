@@ -210,7 +210,7 @@ public class GUIHUD : RalroRoSingleton<GUIHUD>
         }
     }
 #endregion
-    IEnumerator LerpToPosition(CyriTiaGUIPanel panel, float s, Vector3 vector3)
+    IEnumerator LerpToPosition(CyriTiaGUIPanel panel, float s, Vector3 target)
     {
         var t = 0f;
         while (t < s)
@@ -219,12 +219,12 @@ public class GUIHUD : RalroRoSingleton<GUIHUD>
             // s = 1 that is 50 frames. Each Lerp also starts from the current position, so the
             // motion eases out. The final assignment snaps the panel exactly onto the target.
             t += 0.02f / s;
-            panel.cachedTransform.position = Vector2.Lerp(panel.cachedTransform.position, vector3, t);
+            panel.cachedTransform.position = Vector2.Lerp(panel.cachedTransform.position, target, t);
             panel.Transform();
             yield return null;
         }
         // This snaps to the exact target, because the eased lerp above never quite arrives.
-        panel.cachedTransform.position = vector3;
+        panel.cachedTransform.position = target;
     }
 
     public static void SetLives(int lives)
@@ -604,7 +604,7 @@ public class GUIHUD : RalroRoSingleton<GUIHUD>
         }
     }
 
-    void BackToMenu(string n)
+    void BackToMenu(string id)
     {
         // The game is resumed before the scene change, so the next scene does not start paused;
         // leaving the pause screen first keeps OnGameResume from pausing it again.
@@ -615,7 +615,7 @@ public class GUIHUD : RalroRoSingleton<GUIHUD>
         GameManager.LoadLevelImmediately("Menu2");
     }
 
-    void Restart(string n)
+    void Restart(string id)
     {
         // CurrentScreen is reset before the resume, so OnGameResume does not pause the game again.
         CurrentScreen = Screens.Ingame;
@@ -627,7 +627,7 @@ public class GUIHUD : RalroRoSingleton<GUIHUD>
 
     }
 
-    void Resume(string n)
+    void Resume(string id)
     {
         CurrentScreen = Screens.Ingame;
 

@@ -31,13 +31,13 @@ public class OptionsGUI : MonoBehaviour
     {
         // Flattens every on and off marker's height to 0.1.
         scaley = 0.1f;
-        foreach (Transform trc in offs)
+        foreach (Transform offMarker in offs)
         {
-            trc.localScale = trc.localScale.SetY(scaley);
+            offMarker.localScale = offMarker.localScale.SetY(scaley);
         }
-        foreach (Transform tro in ons)
+        foreach (Transform onMarker in ons)
         {
-            tro.localScale = tro.localScale.SetY(scaley);
+            onMarker.localScale = onMarker.localScale.SetY(scaley);
         }
 
         Music = GameObject.FindGameObjectWithTag("Music");

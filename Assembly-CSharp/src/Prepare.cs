@@ -37,7 +37,7 @@ public class Prepare : MonoBehaviour
     private int currentAwayFlag;
 
     private float MaxScale;
-    private float CenterY;
+    private float CenterX;
 
     public static bool currentBallLocked = false;
 
@@ -74,7 +74,7 @@ public class Prepare : MonoBehaviour
         FlagDiff = 1.5f * Panel.Columns;
 
         MaxScale = HomeFlags[0].cachedTransform.localScale.x;
-        CenterY = Panel.Columns / 2f;
+        CenterX = Panel.Columns / 2f;
 
         currentHomeFlag = Teams.Get(UserData.Instance.MyTeam).id;
 
@@ -297,7 +297,7 @@ public class Prepare : MonoBehaviour
         {
             int centerFlag = GetCenterFlag(HomeFlags);
             // Moves 5·deltaTime of the gap each frame, e.g. a gap of 3 at 60 fps moves 0.25.
-            ScrollFlag(HomeFlags, new Vector2((CenterY - HomeFlags[centerFlag].cachedTransform.position.x) * Time.deltaTime * 5, 0), ref currentHomeFlag);
+            ScrollFlag(HomeFlags, new Vector2((CenterX - HomeFlags[centerFlag].cachedTransform.position.x) * Time.deltaTime * 5, 0), ref currentHomeFlag);
         }
     }
 
@@ -310,7 +310,7 @@ public class Prepare : MonoBehaviour
         else
         {
             int centerFlag = GetCenterFlag(AwayFlags);
-            ScrollFlag(AwayFlags, new Vector2((CenterY - AwayFlags[centerFlag].cachedTransform.position.x) * Time.deltaTime * 5, 0), ref currentAwayFlag);
+            ScrollFlag(AwayFlags, new Vector2((CenterX - AwayFlags[centerFlag].cachedTransform.position.x) * Time.deltaTime * 5, 0), ref currentAwayFlag);
         }
     }
 
@@ -322,7 +322,7 @@ public class Prepare : MonoBehaviour
         else
         {
             int centerFlag = GetCenterFlag(SelectableBalls);
-            ballsDeltaX = (CenterY - SelectableBalls[centerFlag].cachedTransform.position.x) * Time.deltaTime * 5;
+            ballsDeltaX = (CenterX - SelectableBalls[centerFlag].cachedTransform.position.x) * Time.deltaTime * 5;
         }
         ScrollB();
     }
@@ -354,7 +354,7 @@ public class Prepare : MonoBehaviour
 
             // Scale falls from 1 at the centre to 0 one full column width away; pos is read before
             // Translate, so it lags one frame.
-            float tmpDiff = Mathf.Abs(CenterY - pos.x) / Panel.Columns;
+            float tmpDiff = Mathf.Abs(CenterX - pos.x) / Panel.Columns;
             float scaleValue = Mathf.Lerp(1, 0, tmpDiff);
             flags[i].SetScale(scaleValue);
         }
@@ -367,7 +367,7 @@ public class Prepare : MonoBehaviour
             Transform tr = SelectableBalls[i].cachedTransform;
             Vector3 pos = tr.position;
 
-            float tmpDiff = Mathf.Abs(CenterY - pos.x) / Panel.Columns;
+            float tmpDiff = Mathf.Abs(CenterX - pos.x) / Panel.Columns;
             float scaleValue = Mathf.Lerp(1, 0, tmpDiff);
 
             tr.Translate(new Vector2(ballsDeltaX, 0));
@@ -376,15 +376,15 @@ public class Prepare : MonoBehaviour
 
         // Past either end of the ball row, the speed is replaced with a pull back toward the
         // centre so the row does not scroll off.
-        if (SelectableBalls[0].cachedTransform.position.x > CenterY)
+        if (SelectableBalls[0].cachedTransform.position.x > CenterX)
         {
             int centerFlag = GetCenterFlag(SelectableBalls);
-            ballsDeltaX = (CenterY - SelectableBalls[centerFlag].cachedTransform.position.x) * Time.deltaTime * 5;
+            ballsDeltaX = (CenterX - SelectableBalls[centerFlag].cachedTransform.position.x) * Time.deltaTime * 5;
         }
-        else if (SelectableBalls.Last().cachedTransform.position.x < CenterY)
+        else if (SelectableBalls.Last().cachedTransform.position.x < CenterX)
         {
             int centerFlag = GetCenterFlag(SelectableBalls);
-            ballsDeltaX = (CenterY - SelectableBalls[centerFlag].cachedTransform.position.x) * Time.deltaTime * 5;
+            ballsDeltaX = (CenterX - SelectableBalls[centerFlag].cachedTransform.position.x) * Time.deltaTime * 5;
         }
     }
 
@@ -398,7 +398,7 @@ public class Prepare : MonoBehaviour
 
         for (int i = 0; i < flags.Count; i++)
         {
-            if (Mathf.Abs(flags[i].cachedTransform.position.x - CenterY) < Mathf.Abs(flags[activeIndex].cachedTransform.position.x - CenterY))
+            if (Mathf.Abs(flags[i].cachedTransform.position.x - CenterX) < Mathf.Abs(flags[activeIndex].cachedTransform.position.x - CenterX))
                 activeIndex = i;
         }
 

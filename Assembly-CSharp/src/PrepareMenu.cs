@@ -361,11 +361,11 @@ float spd;
 		flag.transform.localScale = flag.transform.localScale.SetY (flag.transform.localScale.x/2);
 	}
 
-	private void BallSizeChanger (GUITexture flag) 	{	
+	private void BallSizeChanger (GUITexture ball) 	{	
 		// E.g. x 0.5 gives width 0.25 - 0.1 = 0.15 and, with scaley at 0.1, height 0.15 / 1.5 =
 		// 0.1.
-		flag.transform.localScale = flag.transform.localScale.SetX(0.25F - Mathf.Abs(flag.transform.localPosition.x)/5);
-		flag.transform.localScale = flag.transform.localScale.SetY (flag.transform.localScale.x/1.5f + (scaley - .1f));
+		ball.transform.localScale = ball.transform.localScale.SetX(0.25F - Mathf.Abs(ball.transform.localPosition.x)/5);
+		ball.transform.localScale = ball.transform.localScale.SetY (ball.transform.localScale.x/1.5f + (scaley - .1f));
 	
 	}
 

@@ -8,7 +8,7 @@ public class ScreenCaptureManager : RalroRoSingleton<ScreenCaptureManager>
     {
         // Folder named after the output size at superSize 2; for example a 1024x768 screen gives
         // "2048x1536".
-        string screenShotName = (Screen.width * 2) + "x" + (Screen.height * 2);
+        string sizeFolderName = (Screen.width * 2) + "x" + (Screen.height * 2);
 
         // The folders are made under the parent of Application.dataPath to match the relative path
         // given to CaptureScreenshot.
@@ -16,8 +16,8 @@ public class ScreenCaptureManager : RalroRoSingleton<ScreenCaptureManager>
 
         System.IO.Directory.CreateDirectory(System.IO.Path.Combine(localPath, "ScreenShots"));
 
-        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.Combine(localPath, "ScreenShots"), screenShotName));
+        System.IO.Directory.CreateDirectory(System.IO.Path.Combine(System.IO.Path.Combine(localPath, "ScreenShots"), sizeFolderName));
 
-        Application.CaptureScreenshot(System.IO.Path.Combine(System.IO.Path.Combine("ScreenShots", screenShotName), ComponentSettings.Instance.Target.SharedBundleIdentifier + DateTime.Now.ToString("yyyy-MMM-dd-HH-mm-ss") + ".png"),2);
+        Application.CaptureScreenshot(System.IO.Path.Combine(System.IO.Path.Combine("ScreenShots", sizeFolderName), ComponentSettings.Instance.Target.SharedBundleIdentifier + DateTime.Now.ToString("yyyy-MMM-dd-HH-mm-ss") + ".png"),2);
     }
 }

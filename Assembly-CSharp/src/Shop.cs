@@ -19,15 +19,15 @@ public class Shop : RalroRoSingleton<Shop>
     private static float deltaY;
     private static float lastPosY;
     private static float startPosY;
-    private static Vector3 MyScoreStartPos;
-    private static Vector3 MyScoreDiff;
+    private static Vector3 ElementsStartPos;
+    private static Vector3 ElementsOffset;
 
     private static Vector3 CurrentTargetPos;
 
     public void Start()
     {
         // Recorded before CreateElements moves the container.
-        MyScoreStartPos = Instance.Panel["Elements"].transform.position;
+        ElementsStartPos = Instance.Panel["Elements"].transform.position;
         CreateElements();
         InputManager.AddToTop(Panel, OnPanelTouch);
     }
@@ -46,7 +46,7 @@ public class Shop : RalroRoSingleton<Shop>
         // Starts at 1, so after the loop it equals item count + 1 and ElemCount - 2 indexes the
         // last item (3 items give 4, index 2).
         ElemCount = 1;
-        GameObject ShopElement = (GameObject)Resources.Load("Shop/ShopElement");
+        GameObject shopElementPrefab = (GameObject)Resources.Load("Shop/ShopElement");
 
         foreach (var elem in Options.Instance.Purchases)
         {
@@ -59,7 +59,7 @@ public class Shop : RalroRoSingleton<Shop>
             }
             else
             {
-                shopElement = Instance.Panel["Elements"].AddChild(ShopElement, StartPosition, elem.Title);
+                shopElement = Instance.Panel["Elements"].AddChild(shopElementPrefab, StartPosition, elem.Title);
                 ShopElements.Add(shopElement);
                 // The prefab scale is the base for the selection enlargement and the reset.
                 Instance.originalElementSize = shopElement.cachedTransform.localScale.x;
@@ -81,7 +81,7 @@ public class Shop : RalroRoSingleton<Shop>
         lastPosY = Input.mousePosition.y;
         startPosY = Input.mousePosition.y;
 
-        MyScoreDiff = MyScoreStartPos - Instance.Panel["Elements"].transform.position;
+        ElementsOffset = ElementsStartPos - Instance.Panel["Elements"].transform.position;
     }
 
     private void OnPanelTouch(CyriTiaGUIPanel panel, Vector2 mousePosition, EventType mouseEvent)

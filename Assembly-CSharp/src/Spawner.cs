@@ -144,17 +144,17 @@ public class Spawner : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs ac when rand is at or below limit, otherwise elseac if one was given.
+    /// Runs action when rand is at or below limit, otherwise elseAction if one was given.
     /// </summary>
-    private void Spawn(int rand, int limit, Action ac, Action elseac = null)
+    private void Spawn(int rand, int limit, Action action, Action elseAction = null)
     {
         if (rand <= limit)
         {
-            ac();
+            action();
         }
-        else if (elseac != null)
+        else if (elseAction != null)
         {
-            elseac();
+            elseAction();
         }
     }
 
@@ -308,13 +308,13 @@ public class Spawner : MonoBehaviour
         LoadObject(Coin_list[Random.Range(0, 20)], pos);
     }
 
-    private IEnumerator SpawnFixedCoin(int ind)
+    private IEnumerator SpawnFixedCoin(int lane)
     {
         // Only one fixed-coin run at a time. It places two coins in one lane 1 s apart, and the
         // flag clears after the last wait.
         if (coinspawning) yield break;
         coinspawning = true;
-        switch (ind)
+        switch (lane)
         {
             case 1:
                 LoadObject(coin, s1);
@@ -361,9 +361,9 @@ public class Spawner : MonoBehaviour
         line.nextObjectTime = spawnedObject.nextObjectDelay;
     }
 
-    public static bool IsLineAvailable(SpawnLine sl)
+    public static bool IsLineAvailable(SpawnLine line)
     {
-        return sl.nextObjectTime <= 0;
+        return line.nextObjectTime <= 0;
     }
 
     public SpawnLine RandomPosition()

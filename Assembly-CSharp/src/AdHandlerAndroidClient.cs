@@ -181,7 +181,7 @@ public class AdHandlerAndroidClient : IAdHandlerFactory
         AdMob.RequestBannerAd(false);
     }
 
-    private void AdmobFailedToReceiveAd(string str)
+    private void AdmobFailedToReceiveAd(string message)
     {
         // Stop now if it isn't active
         if (!AdmobActive)
@@ -218,7 +218,7 @@ public class AdHandlerAndroidClient : IAdHandlerFactory
 
     }
 
-    private void AmazonAdOnFailedToReceiveAd(string s)
+    private void AmazonAdOnFailedToReceiveAd(string message)
     {
         // Stop now if it isn't active
         if (!AmazonActive)

@@ -89,8 +89,7 @@ public static class ApplicationStateHandlerBase
         {
             if ( AdColony.ReceivesCallback() )
             {
-                var ac = RalroRoSingleton<AdColony>.Instance != null;
-                Debug.Log( "AdColony ready: " + ac );
+                Debug.Log( "AdColony ready: " + ( RalroRoSingleton<AdColony>.Instance != null ) );
             }
         }
     }

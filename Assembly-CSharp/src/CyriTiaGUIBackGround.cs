@@ -53,13 +53,13 @@ public class CyriTiaGUIBackGround : CyriTiaGUIBase
 	{
 		CalculatePosition();
 		Vector2 topLeft = new Vector2(position.xMin,position.yMin);
-		Vector2 topRight = new Vector2(position.xMin,position.yMax);
-		Vector2 bottomLeft = new Vector2(position.xMax,position.yMin);
+		Vector2 bottomLeft = new Vector2(position.xMin,position.yMax);
+		Vector2 topRight = new Vector2(position.xMax,position.yMin);
 		Vector2 bottomRight = new Vector2(position.xMax,position.yMax);
-		Gizmos.DrawLine(topLeft,bottomLeft);
 		Gizmos.DrawLine(topLeft,topRight);
-		Gizmos.DrawLine(topRight,bottomRight);
+		Gizmos.DrawLine(topLeft,bottomLeft);
 		Gizmos.DrawLine(bottomLeft,bottomRight);
+		Gizmos.DrawLine(topRight,bottomRight);
 	}
 	
 	/// <summary>
@@ -194,7 +194,7 @@ public class CyriTiaGUIBackGround : CyriTiaGUIBase
 			{
 				// Above 1 the image is wider than the panel ratio and is shifted in y; otherwise
 				// the inverse ratio is used and it is shifted in x.
-				float ratio		= ((float)(AtlasItem.rect.width/AtlasItem.rect.height))/Panel.AspectRatio;
+				float ratio		= (AtlasItem.rect.width/AtlasItem.rect.height)/Panel.AspectRatio;
 				if(ratio>1)
 					cachedTransform.position = new Vector3 (
 																Panel.Columns*MatrixPosition.x,
@@ -212,7 +212,7 @@ public class CyriTiaGUIBackGround : CyriTiaGUIBase
 		}
 		else
 		{
-			float ratio		= ((float)(AtlasItem.rect.height/AtlasItem.rect.width));
+			float ratio		= AtlasItem.rect.height/AtlasItem.rect.width;
 			if (Panel.AspectRatio>1)
 				cachedTransform.position	= new Vector3 (
 																Panel.Columns*MatrixPosition.x,

@@ -20,7 +20,7 @@ public static class LogManager {
     /// nothing.
     /// </summary>
     private const bool LogEnabled = false;
-    public const LogType Type = (LogType)0;
+    public const LogType Type = LogType.Null;
 
     public static bool Enabled()
     {

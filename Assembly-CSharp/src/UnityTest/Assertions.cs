@@ -43,8 +43,7 @@ namespace UnityTest
 			{
 				// Counted before comparing, so failed checks are included in the total.
 				assertion.checksPerformed++;
-				var res = assertion.Action.Compare();
-				if (!res)
+				if (!assertion.Action.Compare())
 				{
 					assertion.hasFailed = true;
 					assertion.Action.Fail(assertion);

@@ -26,7 +26,7 @@ namespace RalroRo.Managers
         {
             if (instance == null)
             {
-                if ((bool)GameObject.Find(ClassName))
+                if (GameObject.Find(ClassName))
                 {
                     instance = GameObject.Find(ClassName).GetComponent<NotificationManager>();
                 }

@@ -71,23 +71,23 @@ public class EnemyPool : ScriptableObject
         Allobjects.Clear();
     }
 
-    public static BaseFieldObject GetObject(BaseFieldObject bfo)
+    public static BaseFieldObject GetObject(BaseFieldObject prefab)
     {
         BaseFieldObject ret;
         // Reuses the instance at the front of the idle list. It instantiates a new copy only when
         // none is waiting.
-        if (Pool.ContainsKey(bfo.name) && Pool[bfo.name].Count > 0)
+        if (Pool.ContainsKey(prefab.name) && Pool[prefab.name].Count > 0)
         {
-            ret = Pool[bfo.name][0];
-            Pool[bfo.name].RemoveAt(0);
+            ret = Pool[prefab.name][0];
+            Pool[prefab.name].RemoveAt(0);
         }
         else
         {
-            var go = (GameObject) Instantiate(bfo.gameObject, Vector3.zero, Quaternion.identity);
+            var go = (GameObject) Instantiate(prefab.gameObject, Vector3.zero, Quaternion.identity);
             ret = go.GetComponent<BaseFieldObject>();
-            if (Allobjects.ContainsKey(bfo.name))
+            if (Allobjects.ContainsKey(prefab.name))
             {
-                Allobjects[bfo.name].Add(ret);
+                Allobjects[prefab.name].Add(ret);
             }
             else
             {
@@ -99,16 +99,16 @@ public class EnemyPool : ScriptableObject
 
     public static GameObject GetOneEnemy(string key)
     {
-        List<int> l = new List<int>();
+        List<int> weightedIndices = new List<int>();
         // Builds a weighted list in which index i appears Eloszlas[i] times. For example, weights
         // {2,1} give [0,0,1], so index 0 is picked two thirds of the time.
         for (int i = 0; i < Teams.Get(key).Eloszlas.Length; i++)
         {
             for (int j = 0; j < Teams.Get(key).Eloszlas[i]; j++)
             {
-                l.Add(i);
+                weightedIndices.Add(i);
             }
         }
-        return ((GameObject) Enemies[l[UnityEngine.Random.Range(0, l.Count)]]);
+        return ((GameObject) Enemies[weightedIndices[UnityEngine.Random.Range(0, weightedIndices.Count)]]);
     }
 }

@@ -120,7 +120,7 @@ public class CyriTiaGUIBackGround : CyriTiaGUIBase
 		}
 		return false;
 	}
-	public override void SetTexture(string text)
+	public override void SetTexture(string spriteName)
 	{
 	}
 	public override void CalculateDepth()
@@ -243,7 +243,7 @@ public class CyriTiaGUIBackGround : CyriTiaGUIBase
 	public override void SetColor(Color c)
 	{
 	}
-	public override void SetPercentage(float s, SpriteAlignment alignment)
+	public override void SetPercentage(float percentage, SpriteAlignment alignment)
 	{
 		
 	}

@@ -265,7 +265,7 @@ public class CyriTiaGUIBase:RalroRoBehaviour
     
     public void SetMatrixScale()
     {
-        MaxScale= new Vector3(cachedTransform.lossyScale.x/Panel.Columns, cachedTransform.lossyScale.y/Panel.Rows);
+        MaxScale= new Vector2(cachedTransform.lossyScale.x/Panel.Columns, cachedTransform.lossyScale.y/Panel.Rows);
     }
     
     public virtual void SetWorldPosition()
@@ -445,9 +445,9 @@ public class CyriTiaGUIBase:RalroRoBehaviour
         Gizmos.DrawLine(topright, bottomright);
     }
     
-    public virtual void Move(Vector3 vector3)
+    public virtual void Move(Vector3 newPosition)
     {
-        cachedTransform.position= vector3;
+        cachedTransform.position= newPosition;
         foreach(var element in Elements){
             // Children are given no offset and only recurse. Their transforms follow the parent
             // through the hierarchy.
@@ -455,9 +455,9 @@ public class CyriTiaGUIBase:RalroRoBehaviour
         }
     }
     
-    public virtual void Translate(Vector3 vector3)
+    public virtual void Translate(Vector3 translation)
     {
-        cachedTransform.position= cachedTransform.position + vector3;
+        cachedTransform.position= cachedTransform.position + translation;
         foreach(var element in Elements){
             element.Value.Move();
         }
@@ -486,7 +486,7 @@ public class CyriTiaGUIBase:RalroRoBehaviour
         throw new System.NotSupportedException();
     }
     
-    public virtual void SetTexture(string text)
+    public virtual void SetTexture(string spriteName)
     {
         throw new System.NotSupportedException();
     }
@@ -559,7 +559,7 @@ public class CyriTiaGUIBase:RalroRoBehaviour
         }
     }
     
-    public virtual void SetPercentage(float s, SpriteAlignment alignment)
+    public virtual void SetPercentage(float percentage, SpriteAlignment alignment)
     {
     }
     

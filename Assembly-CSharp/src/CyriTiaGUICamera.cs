@@ -13,8 +13,7 @@ public class CyriTiaGUICamera : MonoBehaviour
             {
                 // Uses an existing camera in the scene, or creates one with a Camera component.
                 // The result is cached.
-                CyriTiaGUICamera camera = FindObjectOfType<CyriTiaGUICamera>() ? FindObjectOfType<CyriTiaGUICamera>() : new GameObject("GUICamera", typeof(CyriTiaGUICamera), typeof(Camera)).GetComponent<CyriTiaGUICamera>();
-                return instance = camera;
+                return instance = FindObjectOfType<CyriTiaGUICamera>() ? FindObjectOfType<CyriTiaGUICamera>() : new GameObject("GUICamera", typeof(CyriTiaGUICamera), typeof(Camera)).GetComponent<CyriTiaGUICamera>();
             }
             else
             {

@@ -100,8 +100,7 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
         float width = MaxOffset.x * scale.x;
         float height = MaxOffset.y * scale.y;
 
-        Rect result = new Rect(x, y, width, height);
-        return result;
+        return new Rect(x, y, width, height);
     }
 
     void OnDrawGizmos()
@@ -109,12 +108,12 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
         DrawRect(Position, Color.white, Vector3.zero);
     }
 
-    public void DrawRect(Rect p, Color color, Vector3 offset)
+    public void DrawRect(Rect rect, Color color, Vector3 offset)
     {
-        Vector2 topLeft = new Vector2(p.xMin + offset.x, p.yMin + offset.y);
-        Vector2 bottomLeft = new Vector2(p.xMin + offset.x, p.yMax + offset.y);
-        Vector2 topRight = new Vector2(p.xMax + offset.x, p.yMin + offset.y);
-        Vector2 bottomRight = new Vector2(p.xMax + offset.x, p.yMax + offset.y);
+        Vector2 topLeft = new Vector2(rect.xMin + offset.x, rect.yMin + offset.y);
+        Vector2 bottomLeft = new Vector2(rect.xMin + offset.x, rect.yMax + offset.y);
+        Vector2 topRight = new Vector2(rect.xMax + offset.x, rect.yMin + offset.y);
+        Vector2 bottomRight = new Vector2(rect.xMax + offset.x, rect.yMax + offset.y);
         Gizmos.color = color;
         Gizmos.DrawLine(topLeft, topRight);
         Gizmos.DrawLine(topLeft, bottomLeft);
@@ -220,7 +219,7 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
             // Center spreads them around the origin, Bottom stacks them upward. Example: 3 lines
             // at size 20 with Center gives 20, 0, -20.
             offset[i] = new Vector2(TA == TextAlignment.Left ? 0.0f : TA == TextAlignment.Right ? -widths[i] : -widths[i] / 2f,
-                                    (int)MultiLineAlignment == 0 ? i * -PixelPerfectFontSize :
+                                    MultiLineAlignment == TopCenterBottom.Top ? i * -PixelPerfectFontSize :
                                     MultiLineAlignment == TopCenterBottom.Center ? (sentenceIndex / 2f - i) * PixelPerfectFontSize : (sentenceIndex - i) * PixelPerfectFontSize);
         }
 
@@ -453,9 +452,9 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
         }
     }
 
-    public override void Move(Vector3 vector3)
+    public override void Move(Vector3 newPosition)
     {
-        cachedTransform.position = vector3;
+        cachedTransform.position = newPosition;
 
         foreach (Sprite sprite in Sprites)
         {
@@ -467,9 +466,9 @@ public class CyriTiaGUILabel : CyriTiaGUIBase
         }
     }
 
-    public override void Translate(Vector3 vector3)
+    public override void Translate(Vector3 translation)
     {
-        cachedTransform.position += vector3;
+        cachedTransform.position += translation;
 
         foreach (Sprite sprite in Sprites)
         {

@@ -18,22 +18,19 @@ public class CyriTiaGUIManager : RalroRoSingleton<CyriTiaGUIManager>
 
     public void ClearAll()
     {
-        var sprites = SpriteManagers.Keys;
-        foreach (var key in sprites)
+        foreach (var key in SpriteManagers.Keys)
         {
             Object.Destroy((SpriteManagers[key]).gameObject);
         }
 
-        var fonts = FontManagers.Keys;
-        foreach (var key in fonts)
+        foreach (var key in FontManagers.Keys)
         {
             Object.Destroy((FontManagers[key]).gameObject);
         }
 
         // Also destroys scene managers held in neither dictionary, such as ones left over in the
         // scene.
-        var managers = GameObject.FindObjectsOfType<SpriteManager>();
-        foreach (SpriteManager manager in managers)
+        foreach (SpriteManager manager in GameObject.FindObjectsOfType<SpriteManager>())
         {
             if (!SpriteManagers.ContainsValue(manager) && !FontManagers.ContainsValue(manager))
             {
@@ -46,15 +43,13 @@ public class CyriTiaGUIManager : RalroRoSingleton<CyriTiaGUIManager>
 
     public void ClearManagers()
     {
-        var sprites = SpriteManagers.Keys;
-        foreach (var key in sprites)
+        foreach (var key in SpriteManagers.Keys)
         {
             // DestroyImmediate removes the objects before the dictionaries are cleared below, so
             // no entries point at pending destroys.
             Object.DestroyImmediate((SpriteManagers[key]).gameObject);
         }
-        var fonts = FontManagers.Keys;
-        foreach (var key in fonts)
+        foreach (var key in FontManagers.Keys)
         {
             Object.DestroyImmediate((FontManagers[key]).gameObject);
         }
@@ -63,8 +58,7 @@ public class CyriTiaGUIManager : RalroRoSingleton<CyriTiaGUIManager>
     }
     public void ClearUnUsedManagers()
     {
-        var managers = GameObject.FindObjectsOfType<SpriteManager>();
-        foreach (SpriteManager manager in managers)
+        foreach (SpriteManager manager in GameObject.FindObjectsOfType<SpriteManager>())
         {
             if (!SpriteManagers.ContainsValue(manager) && !FontManagers.ContainsValue(manager))
             {
@@ -109,9 +103,9 @@ public class CyriTiaGUIManager : RalroRoSingleton<CyriTiaGUIManager>
         SpriteManagers.Add(newSMName, newSM);
         return newSM;
     }
-    private SpriteManager CreateFontManager(int sortorder, string normIndex, Font font)
+    private SpriteManager CreateFontManager(int sortorder, string newSMName, Font font)
     {
-        SpriteManager newSM = new GameObject("FontManager" + normIndex, typeof(SpriteManager)).GetComponent<SpriteManager>();
+        SpriteManager newSM = new GameObject("FontManager" + newSMName, typeof(SpriteManager)).GetComponent<SpriteManager>();
         newSM.gameObject.layer = LayerMask.NameToLayer("GUI");
         newSM.allocBlockSize = 100;
         newSM.material = font.material;
@@ -122,7 +116,7 @@ public class CyriTiaGUIManager : RalroRoSingleton<CyriTiaGUIManager>
         newSM.renderer.sortingOrder = sortorder;
 
         // The key is font name plus band, matching the lookup in GetFontManager.
-        FontManagers.Add(normIndex, newSM);
+        FontManagers.Add(newSMName, newSM);
         return newSM;
     }
 
@@ -155,27 +149,23 @@ public class CyriTiaGUIManager : RalroRoSingleton<CyriTiaGUIManager>
     /// </summary>
     public void SortDrawingOrder()
     {
-        var sprites = SpriteManagers.Keys;
-        foreach (var key in sprites)
+        foreach (var key in SpriteManagers.Keys)
         {
             SpriteManagers[key].SortDrawingOrder();
         }
-        var fonts = FontManagers.Keys;
-        foreach (var key in fonts)
+        foreach (var key in FontManagers.Keys)
         {
             FontManagers[key].SortDrawingOrder();
         }
     }
     public void Draw()
     {
-        var sprites = SpriteManagers.Keys;
-        foreach (var key in sprites)
+        foreach (var key in SpriteManagers.Keys)
         {
             SpriteManagers[key].Draw();
             SpriteManagers[key].UpdateBounds();
         }
-        var fonts = FontManagers.Keys;
-        foreach (var key in fonts)
+        foreach (var key in FontManagers.Keys)
         {
             FontManagers[key].Draw();
             FontManagers[key].UpdateBounds();
@@ -183,14 +173,12 @@ public class CyriTiaGUIManager : RalroRoSingleton<CyriTiaGUIManager>
     }
     public void ReDraw()
     {
-        var sprites = SpriteManagers.Keys;
-        foreach (var key in sprites)
+        foreach (var key in SpriteManagers.Keys)
         {
             SpriteManagers[key].Draw();
             SpriteManagers[key].UpdateBounds();
         }
-        var fonts = FontManagers.Keys;
-        foreach (var key in fonts)
+        foreach (var key in FontManagers.Keys)
         {
             FontManagers[key].Draw();
             FontManagers[key].UpdateBounds();

@@ -98,12 +98,11 @@ public class CyriTiaGUIPanel : CyriTiaGUIBase
 
     public static Vector2 GetMainGameViewSize()
     {
-        // Works only where the UnityEditor assembly is loaded. Otherwise T is null and the next
-        // line throws.
-        System.Type T = System.Type.GetType("UnityEditor.GameView,UnityEditor");
-        System.Reflection.MethodInfo GetSizeOfMainGameView = T.GetMethod("GetSizeOfMainGameView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-        System.Object Res = GetSizeOfMainGameView.Invoke(null, null);
-        return (Vector2)Res;
+        // Works only where the UnityEditor assembly is loaded. Otherwise gameViewType is null
+        // and the next line throws.
+        System.Type gameViewType = System.Type.GetType("UnityEditor.GameView,UnityEditor");
+        System.Reflection.MethodInfo GetSizeOfMainGameView = gameViewType.GetMethod("GetSizeOfMainGameView", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+        return (Vector2)GetSizeOfMainGameView.Invoke(null, null);
     }
 
     public void SetElementsPosition()
@@ -134,18 +133,18 @@ public class CyriTiaGUIPanel : CyriTiaGUIBase
     {
         base.SetAlpha(alpha, true);
     }
-    public override void Move(Vector3 vector3)
+    public override void Move(Vector3 newPosition)
     {
         // Children re-run Move after the panel offset is stored.
-        LocalPosition = vector3;
+        LocalPosition = newPosition;
         foreach (KeyValuePair<string, CyriTiaGUIBase> pair in Elements)
         {
             pair.Value.Move();
         }
     }
-    public override void Translate(Vector3 vector3)
+    public override void Translate(Vector3 translation)
     {
-        LocalPosition += vector3;
+        LocalPosition += translation;
         foreach (KeyValuePair<string, CyriTiaGUIBase> pair in Elements)
         {
             pair.Value.Move();

@@ -183,9 +183,9 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
 
     #region Overrides
 
-    public override void Move(Vector3 vector3)
+    public override void Move(Vector3 newPosition)
     {
-        cachedTransform.position = vector3;
+        cachedTransform.position = newPosition;
 
         Sprite.Transform();
 
@@ -195,9 +195,9 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
         }
     }
 
-    public override void Translate(Vector3 vector3)
+    public override void Translate(Vector3 translation)
     {
-        cachedTransform.position += vector3;
+        cachedTransform.position += translation;
 
         Sprite.Transform();
 
@@ -231,11 +231,11 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
         }
     }
 
-    public override void SetTexture(string text)
+    public override void SetTexture(string spriteName)
     {
         // A missing name leaves atlasItem null. TryGetValue sets its out value to default on
         // failure.
-        AtlasManager.Elements.TryGetValue(text, out atlasItem);
+        AtlasManager.Elements.TryGetValue(spriteName, out atlasItem);
 
         // The first switch needs a sprite to exist, so it paints first.
         if (Sprite == null)
@@ -318,7 +318,7 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
             {
                 // MatrixPosition is a fraction of the panel grid. Z = -Depth, so deeper elements
                 // sit closer to the camera.
-                cachedTransform.position = new Vector3(Panel.Columns * MatrixPosition.x, Panel.Rows * MatrixPosition.y, (float)(-Depth));
+                cachedTransform.position = new Vector3(Panel.Columns * MatrixPosition.x, Panel.Rows * MatrixPosition.y, -Depth);
             }
             else
             {
@@ -327,12 +327,12 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
                 float aratio = AtlasItem.rect.width / AtlasItem.rect.height / Panel.AspectRatio;
                 if (aratio > 1.0f)
                 {
-                    cachedTransform.position = new Vector3(Panel.Columns * MatrixPosition.x, Panel.Rows * MatrixPosition.y, (float)(-Depth)).AddY((aratio - 1) * (cachedTransform.localScale.y * (MatrixPosition.y - 0.5f + MaxScale.x / (aratio * ((MatrixPosition.y - 0.5f) > 0 ? 1 : -1)))));
+                    cachedTransform.position = new Vector3(Panel.Columns * MatrixPosition.x, Panel.Rows * MatrixPosition.y, -Depth).AddY((aratio - 1) * (cachedTransform.localScale.y * (MatrixPosition.y - 0.5f + MaxScale.x / (aratio * ((MatrixPosition.y - 0.5f) > 0 ? 1 : -1)))));
                 }
                 else
                 {
                     aratio = 1.0f / aratio;
-                    cachedTransform.position = new Vector3(Panel.Columns * MatrixPosition.x, Panel.Rows * MatrixPosition.y, (float)(-Depth)).AddX((aratio - 1) * (cachedTransform.localScale.x * (MatrixPosition.x - 0.5f + MaxScale.y / (aratio * ((MatrixPosition.x - 0.5f) > 0 ? 1 : -1)))));
+                    cachedTransform.position = new Vector3(Panel.Columns * MatrixPosition.x, Panel.Rows * MatrixPosition.y, -Depth).AddX((aratio - 1) * (cachedTransform.localScale.x * (MatrixPosition.x - 0.5f + MaxScale.y / (aratio * ((MatrixPosition.x - 0.5f) > 0 ? 1 : -1)))));
                 }
             }
         }
@@ -342,12 +342,12 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
             if (Panel.AspectRatio > 1.0f)
             {
 
-                cachedTransform.position = new Vector3(Panel.Columns * MatrixPosition.x, Panel.Rows * MatrixPosition.y, (float)(-Depth));
+                cachedTransform.position = new Vector3(Panel.Columns * MatrixPosition.x, Panel.Rows * MatrixPosition.y, -Depth);
             }
             else
             {
                 aratio = 1.0f / aratio;
-                cachedTransform.position = new Vector3(Panel.Columns * MatrixPosition.x, Panel.Rows * MatrixPosition.y, (float)(-Depth));
+                cachedTransform.position = new Vector3(Panel.Columns * MatrixPosition.x, Panel.Rows * MatrixPosition.y, -Depth);
             }
         }
     }
@@ -360,19 +360,18 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
         }
         float aspectRatio = Panel.AspectRatio;
         cachedTransform = transform;
-        float parentRatio = cachedTransform.parent.lossyScale.y / cachedTransform.parent.lossyScale.x;
         if (!RatioDependent)
         {
             // MaxScale is a fraction of the panel, taken relative to the parent. Z is -Depth.
-            cachedTransform.localScale = new Vector3(Panel.Columns * MaxScale.x, Panel.Rows * MaxScale.y, (float)(-Depth)).Div(cachedTransform.parent.lossyScale.SetZ(1));
+            cachedTransform.localScale = new Vector3(Panel.Columns * MaxScale.x, Panel.Rows * MaxScale.y, -Depth).Div(cachedTransform.parent.lossyScale.SetZ(1));
         }
         else if (aspectRatio > 1.0f)
         {
-            cachedTransform.localScale = new Vector3(Panel.Rows * MaxScale.y * aspectRatio, Panel.Rows * MaxScale.y, (float)(-Depth)).Div(cachedTransform.parent.lossyScale.SetZ(1)).DivX(aspectRatio);
+            cachedTransform.localScale = new Vector3(Panel.Rows * MaxScale.y * aspectRatio, Panel.Rows * MaxScale.y, -Depth).Div(cachedTransform.parent.lossyScale.SetZ(1)).DivX(aspectRatio);
         }
         else
         {
-            cachedTransform.localScale = new Vector3(Panel.Rows * MaxScale.y * aspectRatio, Panel.Rows * MaxScale.y, (float)(-Depth)).Div(cachedTransform.parent.lossyScale.SetZ(1)).MulY(aspectRatio);
+            cachedTransform.localScale = new Vector3(Panel.Rows * MaxScale.y * aspectRatio, Panel.Rows * MaxScale.y, -Depth).Div(cachedTransform.parent.lossyScale.SetZ(1)).MulY(aspectRatio);
         }
         OriginalSize = cachedTransform.localScale;
     }
@@ -390,18 +389,18 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
         }
     }
 
-    public override void SetPercentage(float s, SpriteAlignment alignment)
+    public override void SetPercentage(float percentage, SpriteAlignment alignment)
     {
         switch (alignment)
         {
             case SpriteAlignment.BottomCenter:
                 if (AtlasItem.rect.height / AtlasItem.rect.width < 1.0f)
                 {
-                    // Fill from the bottom: height s, with the centre moved down so the bottom
-                    // edge stays put. Example: s 0.5 gives offset -0.25.
-                    Sprite.offset = new Vector2(0.0f, ((s / 2.0f) - 0.5f));
-                    Sprite.SetSizeXY(AtlasItem.rect.width / AtlasItem.rect.height, s);
-                    Sprite.uvDimensions = AssignedSpriteManager.PixelSpaceToUVSpace(new Vector2(AtlasItem.rect.width, AtlasItem.rect.height * s));
+                    // Fill from the bottom: height percentage, with the centre moved down so the
+                    // bottom edge stays put. Example: percentage 0.5 gives offset -0.25.
+                    Sprite.offset = new Vector2(0.0f, ((percentage / 2.0f) - 0.5f));
+                    Sprite.SetSizeXY(AtlasItem.rect.width / AtlasItem.rect.height, percentage);
+                    Sprite.uvDimensions = AssignedSpriteManager.PixelSpaceToUVSpace(new Vector2(AtlasItem.rect.width, AtlasItem.rect.height * percentage));
                 }
                 else
                 {
@@ -411,18 +410,19 @@ public class CyriTiaGUISprite : CyriTiaGUIBase
             case SpriteAlignment.LeftCenter:
                 if (AtlasItem.rect.height / AtlasItem.rect.width < 1.0f)
                 {
-                    // Fill from the left: width s times the ratio, with the centre moved so the
-                    // left edge stays fixed.
-                    Sprite.offset = new Vector2((s * (AtlasItem.rect.width / AtlasItem.rect.height) / 2.0f) - (0.5f * (AtlasItem.rect.width / AtlasItem.rect.height)), 0);
-                    Sprite.SetSizeXY(s * (AtlasItem.rect.width / AtlasItem.rect.height), 1.0f);
-                    Sprite.uvDimensions = AssignedSpriteManager.PixelSpaceToUVSpace(new Vector2(AtlasItem.rect.width * s, AtlasItem.rect.height));
+                    // Fill from the left: width percentage times the ratio, with the centre moved
+                    // so the left edge stays fixed.
+                    Sprite.offset = new Vector2((percentage * (AtlasItem.rect.width / AtlasItem.rect.height) / 2.0f) - (0.5f * (AtlasItem.rect.width / AtlasItem.rect.height)), 0);
+                    Sprite.SetSizeXY(percentage * (AtlasItem.rect.width / AtlasItem.rect.height), 1.0f);
+                    Sprite.uvDimensions = AssignedSpriteManager.PixelSpaceToUVSpace(new Vector2(AtlasItem.rect.width * percentage, AtlasItem.rect.height));
                 }
                 else
                 {
-                    // A tall image is 1 wide, as Paint sizes it: width s, height by the ratio.
-                    Sprite.offset = new Vector2((s / 2.0f) - 0.5f, 0);
-                    Sprite.SetSizeXY(s, AtlasItem.rect.height / AtlasItem.rect.width);
-                    Sprite.uvDimensions = AssignedSpriteManager.PixelSpaceToUVSpace(new Vector2(AtlasItem.rect.width * s, AtlasItem.rect.height));
+                    // A tall image is 1 wide, as Paint sizes it: width percentage, height by the
+                    // ratio.
+                    Sprite.offset = new Vector2((percentage / 2.0f) - 0.5f, 0);
+                    Sprite.SetSizeXY(percentage, AtlasItem.rect.height / AtlasItem.rect.width);
+                    Sprite.uvDimensions = AssignedSpriteManager.PixelSpaceToUVSpace(new Vector2(AtlasItem.rect.width * percentage, AtlasItem.rect.height));
                 }
                 break;
         }

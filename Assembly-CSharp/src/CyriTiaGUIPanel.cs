@@ -47,7 +47,7 @@ public class CyriTiaGUIPanel : CyriTiaGUIBase
         get
         {
             // For example, 1920 columns / 1080 rows ≈ 1.78. Zero rows gives Infinity or NaN.
-            return ((float)Columns / (float)Rows);
+            return ((float)Columns / Rows);
         }
     }
     public override void RalroRoAwake()
